@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class ConfirmNo : MonoBehaviour {
+     
+
+ 	public void  OnClick (){
+  		InventoryManager.inventoryManager.SendMessage("Cancel");
+ 	}
+ } 

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Fire1 : MonoBehaviour {
+	
+	UIButton buttonRef;
+	
+	public virtual void Awake (){ buttonRef = gameObject.GetComponent<UIButton>(); }
+
+	public virtual void OnPress ( bool isDown  ){
+		
+		// A press on a disabled button falls through to ButtonUp instead of ButtonDown.
+		if(isDown && buttonRef.isEnabled) FingerHandler_Game.fingerHandler.SendMessage("ButtonDown","fireOneButton");
+		else FingerHandler_Game.fingerHandler.SendMessage("ButtonUp","fireOneButton");
+	
+	}
+	
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class HazardNode : MonoBehaviour {
+
+	public Sectors BelongsToSector;
+
+
+}

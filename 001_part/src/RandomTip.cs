@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+
+[Serializable]
+public class RandomTip : MonoBehaviour {
+	public string[] tipIDs;
+	public UILabel textRef;
+
+	public RandomTip()
+	{
+	}
+
+	/// <summary>
+	/// Picks a random tip ID and shows its localized text. With no IDs it logs an error and stops.
+	/// </summary>
+	public virtual System.Collections.IEnumerator Start ()
+	{
+	    if (((System.Array) tipIDs).Length == 0) {
+	        Debug.LogError("Length ==0");
+	        yield break;
+	    }
+	    // Waits one frame before reading TextManager.
+	    yield return (GameObject)null;
+	    var textID = tipIDs[UnityEngine.Random.Range(0, ((System.Array) tipIDs).Length)];
+	    var textToSet = TextManager.GetText(textID);
+	    textRef.text = textToSet;
+	}
+
+	public virtual void Main ()
+	{
+	}
+}

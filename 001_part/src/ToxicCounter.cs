@@ -1,0 +1,106 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Shows the player's toxicity by flipping a panel into view, and hides it again after a set time
+/// unless the ending is running.
+/// </summary>
+[System.Serializable]
+public class ToxicCounter : MonoBehaviour
+{
+	[System.NonSerialized]
+	public static GameObject toxicCounter;
+	public UILabel textRef;
+	private float timeEntered;
+	private float displayLength;
+	private bool hideActive;
+	private bool endGame;
+	public GameObject toxicCounterRef;
+	public ToxicCounter()
+	{
+		// The counter is shown for 3 seconds after the most recent DisplayToxicCounter call.
+		displayLength = (float)3;
+	}
+	public virtual void Start()
+	{
+		toxicCounter = gameObject;
+		HideToxicCounter();
+	}
+	public virtual void Update()
+	{
+		if (toxicCounterRef.activeSelf && !(endGame))
+		{
+			// Rounds to two decimals, for example 0.4567 shows as 0.46.
+			textRef.text = "TOXICITY: " + Mathf.Round(PlayerController.playerToxicity * 100) / 100;
+		}
+		// The ending keeps the counter on screen; hideActive stops HideToxicCounter from
+		// restarting every frame.
+		if (!(Time.time - timeEntered <= displayLength) && !hideActive && !endGame)
+		{
+			HideToxicCounter();
+		}
+	}
+	/// <summary>
+	/// Calling again while it is visible only restarts the 3 s timer.
+	/// </summary>
+	public virtual void DisplayToxicCounter()
+	{
+		hideActive = false;
+		timeEntered = Time.time;
+		if (toxicCounterRef.activeSelf)
+		{
+			return;
+		}
+		toxicCounterRef.SetActive(true);
+		// Starts at 90 degrees so it turns into view toward 0.
+		transform.eulerAngles = new Vector3((float)90, transform.eulerAngles.y, transform.eulerAngles.z);
+		GameObject gameObject3 = toxicCounterRef;
+		Hashtable hashtable2 = new Hashtable();
+		hashtable2.Add("name", "prompt");
+		hashtable2.Add("rotation", new Vector3((float)0, transform.eulerAngles.y, transform.eulerAngles.z));
+		hashtable2.Add("time", 0.35f);
+		hashtable2.Add("easetype", "easeOutCubic");
+		iTween.RotateTo(gameObject3, hashtable2);
+	}
+	public virtual void DisplayToxicCounterEnding()
+	{
+		endGame = true;
+		DisplayToxicCounter();
+	}
+	/// <summary>
+	/// After 7 s the player dies only if toxicity is strictly above the lethal amount; equal to it
+	/// survives.
+	/// </summary>
+	public virtual IEnumerator DecideToxicFate()
+	{
+		endGame = true;
+		textRef.text = "TOXICITY: " + Mathf.Round(PlayerController.playerToxicity * 100) / 100;
+		yield return new WaitForSeconds(7);
+		if (!(PlayerController.playerToxicity <= PlayerController.lethalToxicityAmount))
+		{
+			PlayerController.instance.playAnimation("FinalSwitchDeath");
+		}
+	}
+	public virtual void HideToxicCounter()
+	{
+		hideActive = true;
+		// Stops any show tween so the hide tween is not overridden.
+		iTween.Stop(toxicCounterRef);
+		GameObject gameObject3 = toxicCounterRef;
+		Hashtable hashtable3 = new Hashtable();
+		hashtable3.Add("name", "prompt");
+		hashtable3.Add("rotation", new Vector3((float)-90, transform.eulerAngles.y, transform.eulerAngles.z));
+		hashtable3.Add("time", 0.25f);
+		hashtable3.Add("easetype", "easeOutCubic");
+		hashtable3.Add("oncompletetarget", gameObject);
+		hashtable3.Add("oncomplete", "HideEndTween");
+		iTween.RotateTo(gameObject3, hashtable3);
+	}
+	public virtual void HideEndTween()
+	{
+		toxicCounterRef.SetActive(false);
+	}
+	public virtual void Main()
+	{
+	}
+}
