@@ -463,6 +463,15 @@ public class GlobalManager : MonoBehaviour
 		SaveData ();
 	}
 
+	// Sent by TitleScreenFade's Google Play panel buttons.
+	public virtual void GooglePlayShowAchievements(){
+		Social.ShowAchievementsUI();
+	}
+
+	public virtual void GooglePlayShowLeaderboards(){
+		Social.ShowLeaderboardUI();
+	}
+
     // Called by Unity during the shut down process
     public virtual void OnApplicationQuit()
     {

@@ -198,7 +198,7 @@ public class Init : MonoBehaviour
 				continue;
 			doorLink = gameObject.GetComponent<DoorLink>();
 			BelongsToFloor component = floorToPrep.GetComponent<BelongsToFloor>();
-            if (doorLink.BelongsToFloor == component.he)
+            if (doorLink.BelongsToFloor == component.Floor)
             {
 				print(floorToPrep);
 				list.Add(gameObject);
@@ -273,13 +273,12 @@ public class Init : MonoBehaviour
 					{
 						print("Sector05 was chosen first, so adding Sector04 as well");
 						activeSectors.push("Sector04");
+						activeSectors.push(text2);
 						j++;
 						flag = true;
 					}
 				}
-				// This also runs after the Sector05 branch; when Sector05 is then pushed it may be
-				// added twice.
-				if (text2 != "Sector00")
+				else if (text2 != "Sector00")
 				{
 					activeSectors.push(text2);
 					flag = true;

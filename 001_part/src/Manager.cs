@@ -300,9 +300,9 @@ public class Manager : UnityEngine.MonoBehaviour
             {
                 UnityEngine.Time.timeScale -= 5;
                 print("TimeScale = " + UnityEngine.Time.timeScale);
-                if ((bool) aa.displayMessage)
+                if ((bool) MessageDisplay.displayMessage)
                 {
-                    aa.displayMessage.SendMessage("DisplayMessage", "TimeScale is" + UnityEngine.Time.timeScale);
+                    MessageDisplay.displayMessage.SendMessage("DisplayMessage", "TimeScale is" + UnityEngine.Time.timeScale);
                 }
             }
         }
@@ -310,7 +310,7 @@ public class Manager : UnityEngine.MonoBehaviour
         {
             UnityEngine.Time.timeScale += 5;
             print("TimeScale = " + UnityEngine.Time.timeScale);
-            aa.displayMessage.SendMessage("DisplayMessage", "TimeScale is" + UnityEngine.Time.timeScale);
+            MessageDisplay.displayMessage.SendMessage("DisplayMessage", "TimeScale is" + UnityEngine.Time.timeScale);
         }
         // Runs only when unpaused. It marks the first release of Fire1 or Start after a resume.
         if (!isUnPauseReleased)
@@ -395,7 +395,7 @@ public class Manager : UnityEngine.MonoBehaviour
             // the requirement.
             if (partsCollected == partsRequired)
             {
-                aa.displayMessage.SendMessage("DisplayMessage", TextManager.GetText("GETTOHANGAR"));
+                MessageDisplay.displayMessage.SendMessage("DisplayMessage", TextManager.GetText("GETTOHANGAR"));
             }
         }
         PlayerController.player.audio.PlayOneShot(pickupSFX, 0.60f);
@@ -644,7 +644,7 @@ public class Manager : UnityEngine.MonoBehaviour
     {
         if ((UnityEngine.Object) AchievementManager.instance != (UnityEngine.Object) null)
         {
-            AchievementManager.instance.CheckEndRoundAchievements(!Timer.exploded, ((System.Single) Timer.time), ((System.Single) Timer.timeTillDetonate), ((System.Single) Timer.guaranteedTime), ((System.Int32) searchablesSearched), ((System.Int32) searchablesAvailable), ((System.Int32) defenseItemsUsed), ((System.Single) HazardSpawner.hazardsToSpawn));
+            AchievementManager.instance.CheckEndRoundAchievements(!Timer.exploded, ((System.Single) Timer.time), ((System.Single) Timer.timeTillDetonate), ((System.Single) Timer.guaranteedTime), ((System.Int32) searchablesSearched), ((System.Int32) searchablesAvailable), ((System.Int32) defenseItemsUsed), ((System.Int32) HazardSpawner.hazardsToSpawn));
         }
         else
         {

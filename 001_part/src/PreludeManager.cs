@@ -265,7 +265,7 @@ public class PreludeManager : MonoBehaviour
 	{
 		string whitenoisestring = null;
 		
-		// The preview number wins, then difficulty. ToString("00") pads the key, so difficulty 2
+		// The preview number wins, then demo mode, then difficulty. ToString("00") pads the key, so difficulty 2
 		// reads PRELUDETEXT_02, and 4 or more reads PRELUDETEXT_END.
 		int levelMax = 4;
 		
@@ -274,7 +274,7 @@ public class PreludeManager : MonoBehaviour
 			whitenoisestring = TextManager.GetText("PRELUDETEXT_00");
 		
 		//if we're not firing off the final difficulty level, get the next prelude
-		if(GlobalManager.difficultyLevel < levelMax)
+		else if(GlobalManager.difficultyLevel < levelMax)
 			whitenoisestring = TextManager.GetText("PRELUDETEXT_" + GlobalManager.difficultyLevel.ToString("00"));
 		else 
 			//we are firing off the final prelude

@@ -89,11 +89,12 @@ public class ResultsManager : MonoBehaviour
 			runningAnimation.SetActive(false);
 			displayingPrologue = false;
 		}
-		// The item music and item panel are skipped unless all four conditions hold.
-		// DisplayItemFound is never started here, so when they do hold, no music plays and the
-		// item group stays as laid out in the scene.
+		// The item music and item panel show only when all four conditions hold.
 		if (!(GlobalManager.collectableFound && gameWasWon && GlobalManager.collectableToWin != itemEnum.Empty && !GlobalManager.demoModeEnabled)) {
 			DisplayItemNotFound();
+		}
+		else {
+			StartCoroutine(DisplayItemFound());
 		}
 		FadeIn();
 	}

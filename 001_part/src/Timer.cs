@@ -184,7 +184,7 @@ public class Timer : MonoBehaviour
     public virtual void DisplayDebugTime()
     {
         string message = "YOUR TIME " + getFormattedTime(time) + " | " + "BOMB TIME " + getFormattedTime(timeTillDetonate);
-        aa.displayMessage.SendMessage("DisplayMessage", message);
+        MessageDisplay.displayMessage.SendMessage("DisplayMessage", message);
     }
     public virtual void Update()
     {

@@ -305,7 +305,7 @@ public class TitleScreenFade : MonoBehaviour
 	}
 	/// <summary>
 	/// Called by iTween when the curtain is black. Difficulty 0 and demo mode go to the tutorial;
-	/// otherwise Prelude loads through the loading screen.
+	/// otherwise Prelude loads through the loading screen, after the inventory screen when it is due.
 	/// </summary>
 	public virtual IEnumerator EndFadeOut()
 	{
@@ -319,7 +319,7 @@ public class TitleScreenFade : MonoBehaviour
 			else
 			{
 				GlobalManager.levelToLoad = "Prelude";
-				Application.LoadLevel("LoadingScreen");
+				Application.LoadLevel(GlobalManager.displayInventoryScreen ? "Inventory" : "LoadingScreen");
 			}
 		}
 		else
