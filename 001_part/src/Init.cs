@@ -419,12 +419,12 @@ public class Init : MonoBehaviour
 					}
 				}
 				if (!flag)
+				{
 					UnityEngine.Object.Destroy(gameObject);
+					collectables.RemoveAt(i--);
+				}
 			}
 		}
-		// Destroy takes effect at the end of the frame, so this second search can still find
-		// objects destroyed above.
-		collectables = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Collectable");
 		if (collectables.Count != 0)
 		{
 			object obj3 = collectables[UnityEngine.Random.Range(0, collectables.length)];

@@ -11,11 +11,8 @@ namespace UnityEngine
 		public Transform transform { get { return ownerObject.transform; } }
 		public override string name { get { return ownerObject.name; } set { ownerObject.name = value; } }
 		public string tag { get { return ownerObject.tag; } set { ownerObject.tag = value; } }
-		public bool CompareTag(string tag) { return ownerObject.tag == tag; }
 
 		public T GetComponent<T>() where T : Component { return ownerObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return ownerObject.GetComponent(type); }
-		public Component GetComponent(string type) { return ownerObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return ownerObject.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return ownerObject.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() where T : Component { return ownerObject.GetComponentInChildren<T>(); }
@@ -26,8 +23,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { ownerObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { ownerObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { ownerObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { ownerObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { ownerObject.BroadcastMessage(methodName, parameter); }
 	}
 
 	public class Behaviour : Component

@@ -504,7 +504,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, prefabDepth == 0, src.activeSelf);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;

@@ -13,7 +13,6 @@ namespace UnityEngine
 		Transform cachedTransform;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
@@ -57,7 +56,6 @@ namespace UnityEngine
 			Engine.Refresh(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		// Components
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
