@@ -6,14 +6,10 @@ using Xunit;
 // JOBS.md 1: boot and save.
 public class BootTests : GameTest
 {
+	// A launch through the start: Init is built and played until the next scene is asked for.
 	string Boot()
 	{
-		Host.RegisterScene("Init", () => {
-			BuildGlobalObjects();
-			new GameObject("InitGame").AddComponent<InitGame>();
-		});
-		Host.LoadScene("Init");
-		Host.RunUntil(() => Host.MissingScene != null, 2);
+		Program.Main();
 		return Host.MissingScene;
 	}
 

@@ -36,18 +36,7 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefsFile);
 	}
 
-	// The persistent global object of the Init scene and LoadLanguage, as the example builds them.
+	// The persistent global object of the Init scene and LoadLanguage, built by the start.
 	// Call it inside a scene builder (Host.RegisterScene / Host.Build).
-	protected static GameObject BuildGlobalObjects()
-	{
-		GameObject global = new GameObject("GlobalManager");
-		global.AddComponent<GlobalManager>();
-		global.AddComponent<AchievementManager>();
-		GameObject analytics = new GameObject("GoogleAnalytics");
-		analytics.AddComponent<GoogleAnalyticsTracker>();
-		analytics.transform.parent = global.transform;
-		global.AddComponent<RecordFlurry>().GoogleAnalyticsRef = analytics;
-		new GameObject("LoadLanguage").AddComponent<LoadLanguage>();
-		return global;
-	}
+	protected static GameObject BuildGlobalObjects() { return Program.BuildGlobalObjects(); }
 }
