@@ -239,4 +239,44 @@ public class EffectsTests : PlayedRoundTest
 		Assert.Contains("Controller count gone below comfortable threshold", Host.Log);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void LightsPulseAndFlashAndSceneEffectsPlayOnTheirMessages()
+	{
+		GameObject lamp = null, fader = null, dancer = null;
+		Host.Build(() => {
+			lamp = new GameObject("DirectionalLight");
+			lamp.AddComponent<Light>();
+			lamp.AddComponent<PingPongDirectionalColor>();
+			lamp.AddComponent<GlobalLightKaboom>();
+			fader = new GameObject("Fader");
+			fader.AddComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0);
+			fader.AddComponent<FadeToTest>();
+			dancer = new GameObject("Ninja");
+			dancer.AddComponent<Animation>();
+			dancer.AddComponent<ninja>();
+		});
+		Host.RunSeconds(1);
+		Assert.True(fader.renderer.material.color.a > 0.95f);
+		Host.RunSeconds(1);
+		Assert.True(fader.renderer.material.color.a < 0.05f);
+
+		lamp.SendMessage("TimeIsLow");
+		float peak = 0;
+		for (int i = 0; i < 60; i++) { Host.Frame(); peak = Mathf.Max(peak, lamp.light.intensity); }
+		Assert.InRange(peak, 0.35f, 0.41f);
+		lamp.SendMessage("TimeIsZero");
+		Host.RunSeconds(0.9f);
+		Assert.Equal(0, lamp.light.intensity);
+		peak = 0;
+		for (int i = 0; i < 60; i++) { Host.Frame(); peak = Mathf.Max(peak, lamp.light.intensity); }
+		Assert.InRange(peak, 1.2f, 1.31f);
+		float before = lamp.light.intensity;
+		GlobalLightKaboom.Kaboom();
+		Assert.Equal(before + 20, lamp.light.intensity, 2);
+
+		dancer.SendMessage("PlayAnimationClip", "Flip");
+		Assert.Equal(new[] { "Flip" }, dancer.animation.Played);
+		Assert.Empty(Host.Errors);
+	}
 }

@@ -273,4 +273,22 @@ public class PlayerTests : LevelTest
 		Assert.Equal(0, PlayerController.timesStunned);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void AScreenTapRaisesFireOneForOneFrameOnlyWhileTheHandlerIsEnabled()
+	{
+		FingerHandler_Screen handler = null;
+		Host.Build(() => handler = new GameObject("FingerHandler").AddComponent<FingerHandler_Screen>());
+		Host.Frame();
+		Host.Tap(new Vector2(10, 10));
+		Host.Frame();
+		Assert.True(FingerHandler_Screen.fireOneDown);
+		Host.Frame();
+		Assert.False(FingerHandler_Screen.fireOneDown);
+		handler.enabled = false;
+		Host.Tap(new Vector2(10, 10));
+		handler.enabled = true;
+		Host.RunFrames(2);
+		Assert.False(FingerHandler_Screen.fireOneDown);
+	}
 }

@@ -10,7 +10,8 @@ public class GameCircle
 
 	public static GameCircle instance { get { if (shared == null) shared = new GameCircle(); return shared; } }
 
-	// Best progress (percent) per achievement id and best score per leaderboard id.
+	// Best progress (percent) per achievement id and best score per leaderboard id (the game's boards
+	// are top times, so the lowest score is the best).
 	public static readonly Dictionary<string, float> Achievements = new Dictionary<string, float>();
 	public static readonly Dictionary<string, long> Leaderboards = new Dictionary<string, long>();
 
@@ -24,7 +25,7 @@ public class GameCircle
 	public void RecordLeaderboard(string leaderboardId, long score)
 	{
 		long best;
-		if (!Leaderboards.TryGetValue(leaderboardId, out best) || score > best) Leaderboards[leaderboardId] = score;
+		if (!Leaderboards.TryGetValue(leaderboardId, out best) || score < best) Leaderboards[leaderboardId] = score;
 		Host.Say("[GameCircle] leaderboard " + leaderboardId + " score " + score);
 	}
 
