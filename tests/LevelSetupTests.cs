@@ -59,11 +59,7 @@ public class LevelSetupTests : GameTest
 				b.AddComponent<Blocker>().BelongsToSector = s;
 				// Only Sector00's nodes can reach the core.
 				for (int n = 0; n < 2; n++) nodes.Add(Door("DoorSpawn", s, s == Sectors.Sector00, nodes.Count * 10));
-				GameObject c = new GameObject("Collectable" + s, typeof(BoxCollider));
-				c.tag = "Collectable";
-				CollectableCollect cc = c.AddComponent<CollectableCollect>();
-				cc.belongsToASector = true;
-				cc.BelongsToSector = s;
+				Collectable(s);
 			}
 		});
 		Host.Frame();
@@ -140,11 +136,7 @@ public class LevelSetupTests : GameTest
 				init = MakeInit();
 				foreach (Sectors s in AllSectors)
 				{
-					GameObject c = new GameObject("Collectable" + s, typeof(BoxCollider));
-					c.tag = "Collectable";
-					CollectableCollect cc = c.AddComponent<CollectableCollect>();
-					cc.belongsToASector = true;
-					cc.BelongsToSector = s;
+					Collectable(s);
 				}
 			});
 			Host.Frame();
@@ -179,5 +171,15 @@ public class LevelSetupTests : GameTest
 		var containsPart = typeof(Searchable).GetField("containsPart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		Assert.Equal(5, searchables.Count(s => (bool)containsPart.GetValue(s)));
 		Assert.Empty(Host.Errors);
+	}
+
+	// A collectable of that sector, tagged as Init looks it up.
+	static void Collectable(Sectors s)
+	{
+		GameObject c = new GameObject("Collectable" + s, typeof(BoxCollider));
+		c.tag = "Collectable";
+		CollectableCollect cc = c.AddComponent<CollectableCollect>();
+		cc.belongsToASector = true;
+		cc.BelongsToSector = s;
 	}
 }
