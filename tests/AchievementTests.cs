@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -106,12 +107,12 @@ public class AchievementTests : GameTest
 		Host.Pause(false);
 		GlobalManager.timesWon = 2;
 		Host.Quit();
-		Assert.Equal(2, FlurryAndroid.Events.Count);
-		Assert.All(FlurryAndroid.Events, e => Assert.Equal("GeneralInformation", e.Key));
-		Assert.Equal("0", FlurryAndroid.Events[0].Value["Times Won"]);
-		Assert.Equal("2", FlurryAndroid.Events[1].Value["Times Won"]);
+		Assert.Equal(new[] { "AttemptsForSession", "GeneralInformation", "AttemptsForSession", "GeneralInformation" }, FlurryAndroid.Events.Select(e => e.Key));
+		Assert.Equal("0", FlurryAndroid.Events[0].Value["Total Attempts"]);
+		Assert.Equal("0", FlurryAndroid.Events[1].Value["Times Won"]);
+		Assert.Equal("2", FlurryAndroid.Events[3].Value["Times Won"]);
 		RecordFlurry.PlayerSkippedPrelude(3);   // as the prelude's skip does
-		Assert.Equal("3", FlurryAndroid.Events[2].Value["Skipped Prelude Count"]);
+		Assert.Equal("3", FlurryAndroid.Events[4].Value["Skipped Prelude Count"]);
 
 		Host.Reset();   // the next launch, same save
 		Boot();

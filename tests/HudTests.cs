@@ -133,7 +133,9 @@ public class HudTests : PlayedRoundTest
 			door.AddComponent<BoxCollider>().isTrigger = true;
 			DoorLink link = door.AddComponent<DoorLink>();
 			link.miniMapIcon = Obj("Icon");
-			link.roomContents = new[] { Obj("Switch", null, "Switch") };
+			GameObject dropped = Obj("Collectable");   // a collectable that Init did not keep
+			GameObject.Destroy(dropped);
+			link.roomContents = new[] { dropped, Obj("Switch", null, "Switch") };
 			room = Obj("DoorSpawn", null, "DoorSpawn");   // Init pairs the two doors
 			room.AddComponent<MeshRenderer>();
 			room.AddComponent<BoxCollider>().isTrigger = true;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -5,6 +7,8 @@ using Xunit;
 // JOBS.md 21: pause.
 public class PauseTests : PlayedRoundTest
 {
+	static Dictionary<string, string> Logged(string analyticsEvent) { return FlurryAndroid.Events.Last(e => e.Key == analyticsEvent).Value; }
+
 	void AssertPaused(bool paused)
 	{
 		Assert.Equal(paused, Manager.gamePaused);
@@ -18,7 +22,10 @@ public class PauseTests : PlayedRoundTest
 	[Fact]
 	public void PauseFreezesTheRoundResumeRestoresItAndQuitLoadsTheTitle()
 	{
+		GlobalManager.difficultyLevel = 2;
+		GlobalManager.entry3Attempts = 4;
 		LoadRound();
+		Assert.Equal("5", Logged("StartEntry_2")["Entry Attempt"]);   // the round's entry's attempts
 		Host.RunSeconds(3);
 		Host.PressKey(KeyCode.Escape);
 		Host.Frame();
@@ -35,9 +42,13 @@ public class PauseTests : PlayedRoundTest
 
 		Host.UIPress(pauseButton, true);
 		AssertPaused(true);
+		Host.Pause(true);   // the app goes to the background
+		Assert.Equal("0", Logged("PauseDuringGame")["Switches Pulled"]);
+		string elapsed = Timer.time.ToString();
 		Host.UIClick(quit);
 		Host.Frame();
 		Assert.Equal("TitleScreen", Host.MissingScene);
+		Assert.Equal(elapsed, Logged("QuitRound")["Time Elapsed"]);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(AudioListener.pause);
 		Assert.Empty(Host.Errors);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -8,23 +9,25 @@ public class RatingPromptTests : GameTest
 	RatingPrompt prompt;
 	GameObject panel;
 
+	// The Init scene's global objects; the title screen, with its prompt, is loaded by Shown.
 	void Build()
 	{
-		Host.Build(() => {
-			BuildGlobalObjects();
+		Host.Build(() => BuildGlobalObjects());
+		Host.Frame();
+		Host.RegisterScene("TitleScreen", () => {
 			prompt = new GameObject("RatingPrompt").AddComponent<RatingPrompt>();
 			prompt.ratingPanel = panel = new GameObject("RatingPanel");
 			panel.AddComponent<TweenRotation>();
 			prompt.consoleGroup = new GameObject("Console");
 			prompt.mobileGroup = new GameObject("Mobile");
 		});
-		Host.Frame();
 	}
 
-	bool Shown()
+	bool Shown(float seconds = 1.1f)
 	{
-		prompt.SendMessage("CheckDisplayRating");
-		Host.RunSeconds(1.1f);
+		Host.LoadScene("TitleScreen");
+		Host.Frame();
+		Host.RunSeconds(seconds);
 		return panel.activeSelf;
 	}
 
@@ -33,8 +36,7 @@ public class RatingPromptTests : GameTest
 	{
 		Build();
 		GlobalManager.launchCount = 5;
-		prompt.SendMessage("CheckDisplayRating");
-		Host.RunSeconds(0.9f);
+		Shown(0.9f);
 		Assert.False(panel.activeSelf);
 		Host.RunSeconds(0.2f);
 		Assert.True(panel.activeSelf);
@@ -90,6 +92,8 @@ public class RatingPromptTests : GameTest
 		Assert.True(Shown());
 		prompt.SendMessage("DisableRatingPrompt");
 		Assert.False(panel.activeSelf);
+		Assert.True(PlayerPrefsX.GetBool("DisableRating"));
+		Assert.Equal(new[] { "False" }, FlurryAndroid.Events.Where(e => e.Key == "RatingFirstPromptResult").Select(e => e.Value["Rating Prompt First Result"]));
 		GlobalManager.ratingAskedThisSession = false;
 		Assert.False(Shown());
 		Assert.Empty(Host.Errors);

@@ -70,8 +70,8 @@ public class ResultsTests : GameTest
 	public void AWonRoundWithTheCollectableShowsAndUnlocksItCountsTheWinAndOKFadesToTheTitleScreen()
 	{
 		PlayResults(65.25f, 300, true, itemEnum.Watch);
-		Assert.Equal("01:05:31", rm.yourTimeCounterText.text);
-		Assert.Equal("05:00:30", rm.bombTimeCounterText.text);
+		Assert.Equal("01:05:25", rm.yourTimeCounterText.text);
+		Assert.Equal("05:00:00", rm.bombTimeCounterText.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("TimesWon"));
 		Assert.Equal(1, GlobalManager.entry1Wins);
 		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel"));
@@ -175,7 +175,13 @@ public class ResultsTests : GameTest
 		Assert.True(Host.RunUntil(() => text.text == pages[2], 3));
 		Assert.True(Host.RunUntil(() => rm.resultsPanel.activeSelf, 4.5f));
 		Assert.False(rm.prologuePanel.activeSelf);
-		Assert.True(rm.prologueCamera.transform.position.x > 50);
+		float x = rm.prologueCamera.transform.position.x;
+		Assert.True(x > 50);
+		Host.RunSeconds(0.5f);
+		Assert.Equal(x, rm.prologueCamera.transform.position.x);   // the camera stops with the prologue
+		Host.PressButton("Fire1");                  // back to the title screen
+		Assert.True(Host.RunUntil(() => Host.MissingScene != null, 6));
+		Assert.Equal("TitleScreen", Host.MissingScene);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -234,6 +240,22 @@ public class ResultsTests : GameTest
 		Assert.Equal(1, GlobalManager.collectablesFound);
 		Manager.manager.SendMessage("CacheTimeResults");   // as the round's end does
 		Assert.True(GlobalManager.collectableFound);
+		Assert.Empty(Host.Errors);
+	}
+}
+
+// JOBS.md 19: each round's start draws the item to win from the locked items.
+public class CollectableDrawTests : PlayedRoundTest
+{
+	[Fact]
+	public void TheRoundDrawsALockedItemNeverEmpty()
+	{
+		for (int i = 1; i < 10; i++) GlobalManager.lockStatus[GlobalManager.itemNames[i]] = i == (int)itemEnum.Watch;
+		for (int round = 0; round < 6; round++)
+		{
+			LoadRound();
+			Assert.Equal(itemEnum.Watch, GlobalManager.collectableToWin);
+		}
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -206,10 +206,11 @@ public class TimerTests : PlayedRoundTest
 		Assert.Equal(500f, player.transform.position.y);
 		Assert.Contains(boom, player.audio.Played);
 		Assert.Contains("Player Won: False", Host.Log);
+		Assert.Equal("False", FlurryAndroid.Events.Last(e => e.Key == "EndRound_0_Results").Value["Was Player Successful"]);
 		Assert.Empty(GameCircle.Leaderboards);
 		Assert.Empty(GameCircle.Achievements);
 		Assert.True(Host.RunUntil(() => timerText.text != "00:00:00", 11));
-		Assert.Equal("01:50:11", timerText.text);                        // the time the player had (110 s)
+		Assert.Equal("01:50:00", timerText.text);                        // the time the player had (110 s)
 		Assert.Null(Host.MissingScene);
 		Assert.True(Host.RunUntil(() => Host.MissingScene == "TitleScreen", 6));
 		Assert.Empty(Host.Errors);

@@ -78,12 +78,15 @@ public class WinTests : LevelTest
 		Assert.False(hangar.GetComponent<DoorLink>().enabled);
 
 		WalkTo(21);
+		Assert.Equal(TextManager.GetText("PULLSWITCH"), Text(itemPrompt));
 		int stings = Stings;
-		Host.PressButton("Fire1");
+		Host.UIPress(fire2Button, true);   // the touch button that the prompt enables
 		Host.RunSeconds(0.5f);
-		Host.PressButton("Fire1");
+		Host.UIPress(fire2Button, false);
+		Host.UIPress(fire2Button, true);
 		Host.RunSeconds(0.5f);
 		Assert.Equal(stings + 1, Stings);
+		Assert.Equal("", Text(itemPrompt));
 		Assert.True(Timer.timestop);
 		Assert.Equal("FinalSwitch", Clip);
 		Assert.False(pc.CanMove());

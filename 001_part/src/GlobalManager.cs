@@ -379,9 +379,8 @@ public class GlobalManager : MonoBehaviour
         UnityScript.Lang.Array tempItems = new UnityScript.Lang.Array();
         for (int i = 0; i < 10; i++)
         {
-            // i never reaches 10 inside this loop, so the second check is always true. Only locked
-            // items are candidates.
-            if (RuntimeServices.ToBool(lockStatus[itemNames[i]]) && i != 10) tempItems.push(i);
+            // Only locked items are candidates; index 0 is Empty, never an item to win.
+            if (RuntimeServices.ToBool(lockStatus[itemNames[i]]) && i != 0) tempItems.push(i);
         }
         if (tempItems.length > 0)
             collectableToWin = (itemEnum) tempItems[UnityEngine.Random.Range(0, tempItems.length)];

@@ -174,17 +174,17 @@ public class Manager : UnityEngine.MonoBehaviour
                     }
                     case 1:
                     {
-                        attemptRating = GlobalManager.entry1Attempts;
+                        attemptRating = GlobalManager.entry2Attempts;
                         break;
                     }
                     case 2:
                     {
-                        attemptRating = GlobalManager.entry1Attempts;
+                        attemptRating = GlobalManager.entry3Attempts;
                         break;
                     }
                     case 3:
                     {
-                        attemptRating = GlobalManager.entry1Attempts;
+                        attemptRating = GlobalManager.entry4Attempts;
                         break;
                     }
                 }

@@ -31,6 +31,7 @@ public class RatingPrompt : MonoBehaviour
         consoleGroup.SetActive(true);
         mobileGroup.SetActive(false);
         ratingPanel.SetActive(false);
+        StartCoroutine(CheckDisplayRating());
     }
 
     public virtual IEnumerator CheckDisplayRating()
@@ -80,6 +81,7 @@ public class RatingPrompt : MonoBehaviour
     public virtual void DisableRatingPrompt()
     {
         GlobalManager.disableRating = true;
+        GlobalManager.globalManager.SendMessage("SaveData");
         HideRatingPrompt();
     }
 

@@ -183,10 +183,9 @@ public class ResultsManager : MonoBehaviour
 	{
 		int minutes = (int)(thetime / 60);
 		int seconds = (int)(thetime % 60);
-		// The fraction is taken from milliseconds mod 999, not 1000. Only the first two digits of
-		// it are shown.
+		// Only the first two digits of the fraction's milliseconds are shown.
 		float miliseconds = thetime * 1000;
-		miliseconds %= 999;
+		miliseconds %= 1000;
 		string secondsText = seconds.ToString();
 		if (secondsText.Length < 2) {
 			secondsText = "0" + secondsText;
@@ -423,6 +422,7 @@ public class ResultsManager : MonoBehaviour
 	{
 		prologuePanel.SetActive(false);
 		resultsPanel.SetActive(true);
+		displayingPrologue = false;
 	}
 	
 	public virtual void  CheckDisplayUnlockDifficulty ()

@@ -50,9 +50,9 @@ public class SwitchDetector : MonoBehaviour
             for (var j = 0; j < Extensions.get_length((System.Array) doorLinkRef.roomContents); j++)
             {
                 GameObject s = doorLinkRef.roomContents[j];
-                // A null entry ends the whole scan, skipping every later door.
+                // Null entries (destroyed collectables) are skipped.
                 if ((UnityEngine.Object) s == (UnityEngine.Object) null)
-                    yield break;
+                    continue;
                 if (s.tag == "Switch" && s.activeSelf)
                     this.switchDoors.push(doorLinkRef.roomToTravelTo);
             }

@@ -313,7 +313,7 @@ public class Timer : MonoBehaviour
         aMinute = (int)(thetime / 60);
         aSecond = (int)(thetime % 60);
         aMillis = thetime * 1000;
-        aMillis %= 999;
+        aMillis %= 1000;
 
 
         seconds = aSecond.ToString();

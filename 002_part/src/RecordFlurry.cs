@@ -76,6 +76,7 @@ public class RecordFlurry: MonoBehaviour {
 		dict.Add("Time Till Dentonate", timeTillDentonate.ToString ());
 		// Static and overwritten on every call; difficultyLevel 3 gives "StartEntry_3".
 		RoundLogName = "StartEntry_"+difficultyLevel;
+		FlurryAndroid.logEvent(RoundLogName, dict);
 	}
 
 	public static void EndRound(int difficultyLevel, int playAttempt, bool wasPlayerSuccessful, int switchesPulled, int defenseItemsFound, int defenseItemsUsed, int defenseItemsRemaining, int timesStunned )
@@ -91,6 +92,7 @@ public class RecordFlurry: MonoBehaviour {
 
 		// difficultyLevel 3 gives "EndRound_3_Results", replacing any earlier name.
 		RoundLogName = "EndRound_"+difficultyLevel+"_Results";
+		FlurryAndroid.logEvent(RoundLogName, dict);
 	}
 
 	public static void RecordPauseDuringGame(int playAttempt, int switchesPulled, int defenseItemsRemaining, float timeTillDetonate, float timeElapsed)
@@ -104,6 +106,7 @@ public class RecordFlurry: MonoBehaviour {
 		// Derived value; timeTillDetonate 60 and timeElapsed 25 give 35, and it goes negative once
 		// elapsed time passes the limit.
 		dict.Add ("Time Remaining", (timeTillDetonate - timeElapsed).ToString ());
+		FlurryAndroid.logEvent("PauseDuringGame", dict);
 	}
 
 	public static void RecordQuitRound(int difficultyLevel, int switchesPulled, int defenseItemsRemaining, float timeTillDetonate, float timeElapsed)
@@ -114,6 +117,7 @@ public class RecordFlurry: MonoBehaviour {
 		dict.Add("Time Till Dentonate", timeTillDetonate.ToString ());
 		dict.Add("Time Elapsed", timeElapsed.ToString ());
 		dict.Add ("Time Remaining", (timeTillDetonate - timeElapsed).ToString ());
+		FlurryAndroid.logEvent("QuitRound", dict);
 	}
 
 	public static void RecordAttemptsForSession(int timesPlayed, int timesPlayedTotal)
@@ -121,6 +125,7 @@ public class RecordFlurry: MonoBehaviour {
 		Dictionary<string, string> dict = new Dictionary<string, string> ();
 		dict.Add("Attempts This Session", timesPlayed.ToString());
 		dict.Add("Total Attempts", timesPlayedTotal.ToString());
+		FlurryAndroid.logEvent("AttemptsForSession", dict);
 	}
 
 	public static void RecordGeneralInformation(float versionNumber, int timesWon, int timesWonTotal, int launchCount, int difficultyLevel, int difficultyUnlocked, bool musicEnabled,bool gameCompleted, bool disableRating, bool ratingAskedThisSession, bool adsEnabled )
@@ -138,7 +143,6 @@ public class RecordFlurry: MonoBehaviour {
 		dict.Add("Rating Disabled", disableRating.ToString());
 		dict.Add("Rating Asked This Session", ratingAskedThisSession.ToString());
 
-		// Of the Record methods, only this one sends its dictionary to Flurry.
 		MonoBehaviour.print("Logging General Info");
 		FlurryAndroid.logEvent("GeneralInformation", dict);
 	}
@@ -165,6 +169,7 @@ public class RecordFlurry: MonoBehaviour {
 	{
 		Dictionary<string, string> dict = new Dictionary<string, string> ();
 		dict.Add("Rating Prompt First Result", result.ToString());
+		FlurryAndroid.logEvent("RatingFirstPromptResult", dict);
 	}
 	
 	
