@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -7,8 +5,6 @@ using Xunit;
 // JOBS.md 21: pause.
 public class PauseTests : PlayedRoundTest
 {
-	static Dictionary<string, string> Logged(string analyticsEvent) { return FlurryAndroid.Events.Last(e => e.Key == analyticsEvent).Value; }
-
 	void AssertPaused(bool paused)
 	{
 		Assert.Equal(paused, Manager.gamePaused);

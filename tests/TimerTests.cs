@@ -43,6 +43,9 @@ public abstract class PlayedRoundTest : GameTest
 		return a;
 	}
 
+	// The parameters of the last analytics event of that name.
+	protected static Dictionary<string, string> Logged(string analyticsEvent) { return FlurryAndroid.Events.Last(e => e.Key == analyticsEvent).Value; }
+
 	protected static int Named(string prefix) { return Object.FindObjectsOfType(typeof(GameObject)).Count(o => o.name.StartsWith(prefix)); }
 
 	GameObject Prompt(string name, bool mobile)
@@ -206,7 +209,7 @@ public class TimerTests : PlayedRoundTest
 		Assert.Equal(500f, player.transform.position.y);
 		Assert.Contains(boom, player.audio.Played);
 		Assert.Contains("Player Won: False", Host.Log);
-		Assert.Equal("False", FlurryAndroid.Events.Last(e => e.Key == "EndRound_0_Results").Value["Was Player Successful"]);
+		Assert.Equal("False", Logged("EndRound_0_Results")["Was Player Successful"]);
 		Assert.Empty(GameCircle.Leaderboards);
 		Assert.Empty(GameCircle.Achievements);
 		Assert.True(Host.RunUntil(() => timerText.text != "00:00:00", 11));
