@@ -19,7 +19,12 @@ public class HazardTests : LevelTest
 			Host.RunSeconds(0.2f);
 			Assert.Equal(TextManager.GetText("USEREPAIR"), Text(itemPrompt));
 			if (i == 0) Host.PressButton("Fire2");
-			else { Host.UIPress(fire2Button, true); Host.Frame(); Host.UIPress(fire2Button, false); }
+			else
+			{
+				// A tap released within its frame, then a press: the press still counts.
+				Host.UIPress(fire2Button, true); Host.UIPress(fire2Button, false); Host.Frame();
+				Host.UIPress(fire2Button, true); Host.Frame(); Host.UIPress(fire2Button, false);
+			}
 			Host.RunSeconds(0.1f);
 			Assert.Equal("UseRepair", Clip);
 			Host.RunSeconds(0.3f);

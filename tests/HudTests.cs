@@ -93,6 +93,7 @@ public class HudTests : PlayedRoundTest
 			mesh.triangles = t.ToArray();
 			mapObj.AddComponent<MeshFilter>().sharedMesh = mesh;
 			dot = Obj("PlayerIndicator");
+			dot.transform.position = new Vector3(20, 0, 0);   // away from the map's origin at the start
 			Mesh dotMesh = new Mesh();
 			dotMesh.vertices = new[] { Vector3.zero, new Vector3(4, 4, 0) };   // a quarter of its width is one tile
 			dot.AddComponent<MeshFilter>().sharedMesh = dotMesh;
@@ -150,18 +151,24 @@ public class HudTests : PlayedRoundTest
 		{
 			GlobalManager.itemIsEquipped[(int)itemEnum.Detector] = equipped;
 			LoadRound();
-			int[] beeps = new int[3];
-			float[] away = { 40, 10, 60 };
-			for (int i = 0; i < 3; i++)
+			int[] beeps = new int[4];
+			float[] away = { 40, 10, 60, 40 };
+			for (int i = 0; i < 4; i++)
 			{
 				room.transform.position = new Vector3(away[i], 0, 0);
 				Host.RunSeconds(2);
+				if (i == 3)   // out of range and back within one wait
+				{
+					room.transform.position = new Vector3(60, 0, 0);
+					Host.Frame();
+					room.transform.position = new Vector3(40, 0, 0);
+				}
 				int before = cam.audio.Played.Count;
 				Host.RunSeconds(8);
 				beeps[i] = cam.audio.Played.Count - before;
 			}
 			Assert.Equal(equipped, detector.uiDisplayOn.activeSelf);
-			Assert.Equal(equipped ? new[] { 5, 20, 0 } : new[] { 0, 0, 0 }, beeps);   // every 1.6 s at 40, 0.4 s at 10, none past 50
+			Assert.Equal(equipped ? new[] { 5, 20, 0, 5 } : new[] { 0, 0, 0, 0 }, beeps);   // every 1.6 s at 40, 0.4 s at 10, none past 50
 		}
 		Assert.Empty(Host.Errors);
 	}

@@ -189,6 +189,11 @@ public class InventoryTests : GameTest
 		Assert.False(FingerHandler_Inventory.fireOneHeld);
 		Host.Frame();
 		Assert.False(FingerHandler_Inventory.fireOneRelease);
+		handler.SendMessage("ButtonDown", "fireOneButton");   // a tap within one frame,
+		handler.SendMessage("ButtonUp", "fireOneButton");
+		Host.Frame();
+		handler.SendMessage("ButtonDown", "fireOneButton");   // then a press that still counts
+		Assert.True(FingerHandler_Inventory.fireOneDown);
 		handler.SendMessage("ButtonDown", "moveLeftButton");
 		Assert.True(FingerHandler_Inventory.leftDown);
 		handler.SendMessage("ButtonUp", "moveLeftButton");

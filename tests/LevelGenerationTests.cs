@@ -95,4 +95,19 @@ public class LevelGenerationTests : GameTest
 			Assert.Empty(Host.Errors);
 		}
 	}
+
+	// A west exit draws from every segment that opens east, and an east exit from every one that
+	// opens west, not only the first few.
+	[Fact]
+	public void SideExitsDrawFromTheirWholeList()
+	{
+		var drawn = new HashSet<string>();
+		for (int seed = 1; seed <= 6; seed++)
+		{
+			Host.Reset();
+			Host.SetRandomSeed(seed);
+			drawn.UnionWith(CheckPlacement(Generate("WE", "WE", "W", "E")).Skip(1).Select(s => s.name));
+		}
+		Assert.Equal(new[] { "SegE(Clone)", "SegW(Clone)", "SegWE(Clone)" }, drawn.OrderBy(n => n));
+	}
 }

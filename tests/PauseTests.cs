@@ -61,6 +61,12 @@ public class PauseTests : PlayedRoundTest
 		Host.PressButton("Start");
 		Host.RunFrames(2);
 		AssertPaused(false);
+		Host.PressButton("Start");
+		Host.RunFrames(2);
+		Host.PressButton("Fire1");      // Fire1 takes the selected resume button
+		Host.RunFrames(2);
+		AssertPaused(false);
+		Assert.Null(Host.MissingScene);
 		Assert.True(Host.RunUntil(() => Timer.exploded, 12));
 		Host.Frame();
 		Host.PressKey(KeyCode.Escape);

@@ -49,6 +49,7 @@ public class PreludeTests : GameTest
 		BuildPrelude();
 		string[] pages = Pages("PRELUDETEXT_01");
 		Assert.Equal(3, pages.Length);
+		pages[1] = prelude.textSplit[1] += " [END]";   // a page that ends with a bracketed run
 		Host.RunFrames(10);
 		Assert.StartsWith(label.text, pages[0]);
 		Assert.InRange(label.text.Length, 1, pages[0].Length - 1);

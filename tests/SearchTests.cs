@@ -99,4 +99,23 @@ public class SearchTests : LevelTest
 		Assert.InRange(frames[2], 1, 2);
 		Assert.Empty(Host.Errors);
 	}
+
+	// A locker that leaves the view and comes back searches at the same pace.
+	[Fact]
+	public void ALockerSeenAgainSearchesAtTheSamePace()
+	{
+		BuildLevel();
+		int[] frames = new int[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Host.SetRandomSeed(5);
+			GameObject locker = null;
+			Host.Build(() => locker = Locker(3 + 3 * i));
+			Host.Frame();
+			if (i == 1) { locker.renderer.enabled = false; Host.Frame(); locker.renderer.enabled = true; Host.Frame(); }
+			frames[i] = Search(locker);
+		}
+		Assert.InRange(frames[1], frames[0] - 1, frames[0] + 1);
+		Assert.Empty(Host.Errors);
+	}
 }

@@ -216,6 +216,9 @@ public class OptionsTests : TitleSceneTest
 		Assert.Equal("ON", music.text);
 		Assert.True(title.audioRef.isPlaying);
 		Assert.True(PlayerPrefsX.GetBool("MusicEnabled"));
+		GlobalManager.qualityLevel = qualityLevels.middle;   // a saved middle level is named too
+		quality.transform.parent.SendMessage("Start");
+		Assert.Equal("MIDDLE", quality.text);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -16,6 +16,7 @@ public class AutoDisableAudioSource : MonoBehaviour
         {
             Debug.LogError("AudioSource and Collision required to auto disable audio source");
             this.enabled = false;
+            return;
         }
 
         // Audio starts off until something overlaps the trigger.

@@ -39,8 +39,7 @@ public class DismissMoveHints : MonoBehaviour
 		iTween.RotateTo(gameObject4, hashtable5);
 		GameObject gameObject5 = moveRightRef;
 		Hashtable hashtable11 = new Hashtable();
-		// Both rotations use the left hint's y and z angles.
-		hashtable11.Add("rotation", new Vector3(-90, moveLeftRef.transform.eulerAngles.y, moveLeftRef.transform.eulerAngles.z));
+		hashtable11.Add("rotation", new Vector3(-90, moveRightRef.transform.eulerAngles.y, moveRightRef.transform.eulerAngles.z));
 		hashtable11.Add("delay", f2);
 		hashtable11.Add("time", f3);
 		hashtable11.Add("easetype", "easeOutCubic");

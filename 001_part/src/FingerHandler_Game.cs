@@ -91,7 +91,7 @@ public class FingerHandler_Game : MonoBehaviour
         {
             fireOneDown = true;
             yield return null;
-            fireOneDownCycle = true;
+            fireOneDownCycle = fireOneHeld;
             fireOneDown = false;
         }
 
@@ -99,7 +99,7 @@ public class FingerHandler_Game : MonoBehaviour
         {
             fireTwoDown = true;
             yield return null;
-            fireTwoDownCycle = true;
+            fireTwoDownCycle = fireTwoHeld;
             fireTwoDown = false;
         }   
     }

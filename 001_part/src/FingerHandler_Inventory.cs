@@ -53,7 +53,7 @@ public class FingerHandler_Inventory : MonoBehaviour
             fireOneDown = true;
             print("CHECK DOWN");
             yield return null;
-            fireOneDownCycle = true;
+            fireOneDownCycle = fireOneHeld;
             fireOneDown = false;
         }
 
@@ -62,7 +62,7 @@ public class FingerHandler_Inventory : MonoBehaviour
         {
             fireTwoDown = true;
             yield return null;
-            fireTwoDownCycle = true;
+            fireTwoDownCycle = fireTwoHeld;
             fireTwoDown = false;
         }   
     }

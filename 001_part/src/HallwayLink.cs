@@ -75,7 +75,8 @@ public class HallwayLink : MonoBehaviour {
 			// The flag is set before this null check, so the link still counts as entered even
 			// when the player is missing.
 			if(!PlayerController.player) return;
-			if(PlayerController.player.renderer.enabled){
+			// Start sets the prompt a second after the load.
+			if(PlayerController.player.renderer.enabled && doorPromptRef){
 				doorPromptRef.SendMessage("Display", TextManager.GetText("TRAVEL"));
 				PlayerController.instance.DisplayTravelArrow(travelDirectionIsForward);
 			}

@@ -16,8 +16,8 @@ public class HazardToxicHarmer : MonoBehaviour {
  			// Adds 0.1 toxicity every 0.01 seconds, though in practice no faster than once per
  			// frame, until exit or until doHarm is cleared.
  			InvokeRepeating("AddToxicity",0f,0.01f);
+ 			timeEntered = Time.time;
  		}
- 		timeEntered = Time.time;
 	}
 
 

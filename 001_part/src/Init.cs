@@ -448,12 +448,11 @@ public class Init : MonoBehaviour
 		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
 		array = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Searchable");
 		UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-		// Starts at 1, so the first searchable is never picked; five picks need at least six
-		// searchables.
+		// Five picks need at least five searchables.
 		for (int i = 0; i < 5; i++)
 		{
 			print("Searchables To Consider: " + array.length);
-			int index = UnityEngine.Random.Range(1, array.length);
+			int index = UnityEngine.Random.Range(0, array.length);
 			array2.push(array[index]);
 			array.RemoveAt(index);
 		}
@@ -474,9 +473,9 @@ public class Init : MonoBehaviour
 		array = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Switch");
 		for (int i = 0; i < 5; i++)
 		{
-			// Also starts at 1; five switches are removed from the list so they stay active, and
-			// every switch left in the list is turned off.
-			int index = UnityEngine.Random.Range(1, array.length);
+			// Five switches are removed from the list so they stay active, and every switch left
+			// in the list is turned off.
+			int index = UnityEngine.Random.Range(0, array.length);
 			array.RemoveAt(index);
 		}
 		for (int j = 0; j < array.length; j++)

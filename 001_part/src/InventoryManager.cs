@@ -72,10 +72,10 @@ public class InventoryManager : MonoBehaviour
 			itemSelected[i] = false;
 		}
 
-		// Both totals drop index 0, the "Empty" entry, so pages count only real items and page
-		// size is one less than the slot count.
-		float tempItemTotal = itemObjects.Length - 1; // set to <array item length> becuase item 0 is empty/inventory removal
-		float tempDisplayTotal = displaySlots.Length - 1; // set to <displayslot length> becuase item 0 is empty/inventory removal
+		// Index 0, the "Empty" entry, takes the first slot of page one and navigation steps by the
+		// full slot count, so pages are counted over every entry and every slot.
+		float tempItemTotal = itemObjects.Length; // set to <array item length>
+		float tempDisplayTotal = displaySlots.Length; // set to <displayslot length>
 
 
 

@@ -93,11 +93,8 @@ public class LevelGeneration : MonoBehaviour {
 	                    // segwExitE.
 	                    if (exitName == "westExit") {
                             if (CheckPos(gridYPos, gridXPos - 1)) {
-                                // Only the index from the second Range call is kept, and it is
-                                // bounded by segwExitWE's length while segwExitE is indexed with
-                                // it.
                                 randomSeg = UnityEngine.Random.Range(0, segwExitE.length);
-                                randomSeg = UnityEngine.Random.Range(0, segwExitWE.length);
+                                randomSeg = UnityEngine.Random.Range(0, segwExitE.length);
                                 // The lists hold indices into possibleSegments, boxed as objects,
                                 // so they are unboxed back to int.
                                 spawnedSeg = possibleSegments[RuntimeServices.UnboxInt32((segwExitE[(int)randomSeg]))];
@@ -130,10 +127,7 @@ public class LevelGeneration : MonoBehaviour {
                             if (CheckPos(gridYPos, gridXPos + 1)) {
                                 // An east exit is matched with a segment that opens west.
                                 randomSeg = UnityEngine.Random.Range(0, segwExitW.length);
-                                // Only the index from the second Range call is kept, and it is
-                                // bounded by segwExitWE's length while segwExitW is indexed with
-                                // it.
-                                randomSeg = UnityEngine.Random.Range(0, segwExitWE.length);
+                                randomSeg = UnityEngine.Random.Range(0, segwExitW.length);
                                 spawnedSeg = possibleSegments[RuntimeServices.UnboxInt32((segwExitW[(int)randomSeg]))];
                                 GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(spawnedSeg,levelGrid[gridYPos,gridXPos + 1].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
                                 newSegsToProcess.push(segSpawned);

@@ -118,7 +118,7 @@ public class Manager : UnityEngine.MonoBehaviour
             partTotalUIText.text = string.Empty + partsCollected + "/" + partsRequired;
         }
         defenseItems = defenseItemsStart;
-        itemCountText.text = "0" + defenseItems;
+        UpdateDefenseText(defenseItems);
         // defenseAvailable is an object field. It is assigned a boxed bool here and true or false
         // elsewhere.
         defenseAvailable = defenseItems > 0;
@@ -239,13 +239,13 @@ public class Manager : UnityEngine.MonoBehaviour
                 PauseGame();
             }
         }
-        // Fire1 quits only while paused. The pause menu's resume button is selected on pause, so
-        // this acts on the highlighted control.
+        // Fire1 acts only while paused. The pause menu's resume button is selected on pause, so
+        // this acts on the highlighted control and resumes.
         if (Input.GetButtonUp("Fire1"))
         {
             if (gamePaused)
             {
-                QuitRound();
+                UnPauseGame();
             }
         }
         // Everything below is skipped while paused, including the debug keys and the

@@ -27,6 +27,7 @@ public class MessageDisplay : MonoBehaviour {
 			
          var displayTimeEnds = displayTimeStart + displayLength;
 			if(displayTimeEnds < Time.time){ //Stop Displaying the message
+				displayingMessage = false;
 				StartCoroutine(HideMessage());
 			}
         }
@@ -55,7 +56,8 @@ public class MessageDisplay : MonoBehaviour {
 		 // The wait matches the 0.25 s tween, so deactivation follows the rotation.
 		 yield return new WaitForSeconds(0.25f);
 		
-		displayingMessage = false;
+		// A message shown during the wait stays.
+		if (displayingMessage) yield break;
 		messageObj.SetActive(false);
 	
 	}

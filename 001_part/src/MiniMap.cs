@@ -109,7 +109,7 @@ public class MiniMap : MonoBehaviour {
 
 		Mesh playerMesh = playerIndicatorObj.GetComponent<MeshFilter>().mesh;
 
-		Vector3 playerSize =  miniMapObj.transform.InverseTransformPoint(playerIndicatorObj.transform.TransformPoint(playerMesh.bounds.size));
+		Vector3 playerSize =  miniMapObj.transform.InverseTransformPoint(playerIndicatorObj.transform.TransformPoint(playerMesh.bounds.size)) - miniMapObj.transform.InverseTransformPoint(playerIndicatorObj.transform.position);
 
 
 		// Make the tiles a quarter of the player light indicator's width
@@ -173,7 +173,7 @@ public class MiniMap : MonoBehaviour {
 			// Update assigns mesh.colors.
 			colors[fadeOutArray[i]] = c;
 
-			if(c == Color.black) fadeOutArray.RemoveAt(i);
+			if(c == Color.black) fadeOutArray.RemoveAt(i--);
 		}
 	}
 	Vector3 cachedPosition;

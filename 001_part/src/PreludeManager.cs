@@ -86,6 +86,7 @@ public class PreludeManager : MonoBehaviour
 
 	public void SkipPrelude()
 	{
+		if (endingPrelude) return;
 		EndPrelude();
 		RecordFlurry.PlayerSkippedPrelude(GlobalManager.timesPlayed);
 	}
@@ -187,7 +188,7 @@ public class PreludeManager : MonoBehaviour
 		}else{
 			// The loop runs up to i == Length so Substring(0, i) can reach the whole page.
 			// Mathf.Max keeps i = 0 from reading index -1. After a "[", characters are added
-			// silently until the one after "]", so a bracketed run appears in a single step.
+			// silently until "]", so a bracketed run appears in a single step.
 			preludeText = textSplit[screen];
 			//we don't want to show any leftover text, so we clear it out.
 			preludeTextObj.text = string.Empty;
@@ -225,6 +226,8 @@ public class PreludeManager : MonoBehaviour
 					if (preludeText.Substring(Mathf.Max(0, (i -1)), 1) == "]")
 					{
 						showingWord = false;				
+						// The run shows as soon as it closes, so one that ends the page is shown too.
+						preludeTextObj.text = preludeText.Substring(0, i);
 					}
 				}
 				

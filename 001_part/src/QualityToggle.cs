@@ -21,6 +21,7 @@ public class QualityToggle : MonoBehaviour
         {
             if (endValue == qualityLevels.middle)
             {
+                newText = "MIDDLE";
             }
             else
             {

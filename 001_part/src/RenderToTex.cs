@@ -85,4 +85,10 @@ public class RenderToTex : MonoBehaviour
 		public void Update ()
 	{
 	}
+
+	// The texture made in Start is freed with this object.
+	public void OnDestroy ()
+	{
+		if (renderTexture) renderTexture.Release();
+	}
 }

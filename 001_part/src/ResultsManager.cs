@@ -195,9 +195,9 @@ public class ResultsManager : MonoBehaviour
 			minuteText = "0" + minuteText;
 		}
 		string milisecondsText = miliseconds.ToString("f0");
-		// Pads a one-digit value to two characters, so the two-character Substring below cannot
-		// run past the end.
-		if (milisecondsText.Length < 3) {
+		// Pads the value to three digits, so the two-character Substring below takes the
+		// hundredths and cannot run past the end.
+		if (milisecondsText.Length == 2) {
 			milisecondsText = "0" + milisecondsText;
 		}
 		if (milisecondsText.Length < 2) {

@@ -151,7 +151,8 @@ public class Searchable : MonoBehaviour
                     yield break;
                 }
 
-                this.EnablePrompt();
+                // Leaving during the wait already hid the prompt.
+                if (this.inFrontOfSearchable) this.EnablePrompt();
             }
             else
             {
@@ -299,6 +300,8 @@ public class Searchable : MonoBehaviour
 
     public virtual void OnBecameVisible()
     {
+        // A collider still on means Tick is still running from the last time it was seen.
+        if (this.collider.enabled) return;
         this.collider.enabled = true;
         this.StartCoroutine_Auto(this.Tick());
     }

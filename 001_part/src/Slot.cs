@@ -15,9 +15,8 @@ public class Slot : MonoBehaviour
 
 	/*Enable the drag script on the draggable image*/
 	public void Activate (){  // send to script if there is a draggable object in slot
-			// This assumes an item object is present. A touch on an empty slot would have no
-			// itemObjRef.
-			itemObjRef.SendMessage("EnableDrag"); 
+			// A touch on an empty slot has no itemObjRef to drag.
+			if (itemObjRef) itemObjRef.SendMessage("EnableDrag"); 
 		InventoryManager.inventoryManager.SendMessage("UpdateItemText",item);
 		selected = true;
 		// only active drag, active the text too
@@ -112,7 +111,7 @@ public class Slot : MonoBehaviour
 		return_touch_position = Camera.main.ScreenToWorldPoint(return_touch_position); // Convert Z as well so we have a 3 vector X,Y,Z thats rgiht in the world not screen space
 
 		//pass to script
-		itemObjRef.SendMessage("UpdatePos",return_touch_position);
+		if (itemObjRef) itemObjRef.SendMessage("UpdatePos",return_touch_position);
 
 
 	}

@@ -93,8 +93,7 @@ public class SwitchDetector : MonoBehaviour
             // Beep interval scales with distance: 25 units gives 1 s, 50 gives 2 s, touching gives
             // 0.
             this.pingPongTime = (b / 50) * 2;
-            // Only one pulse coroutine runs; leaving range clears beepActive and its loop ends
-            // after the current wait.
+            // Only one pulse coroutine runs; leaving range clears beepActive and stops its loop.
             if (!this.beepActive)
             {
                 this.beepActive = true;
@@ -104,6 +103,7 @@ public class SwitchDetector : MonoBehaviour
         else
         {
             this.beepActive = false;
+            this.StopAllCoroutines();
         }
     }
 
@@ -125,8 +125,8 @@ public class SwitchDetector : MonoBehaviour
             Color displayColor = this.uiDisplayOnSprite.color;
             displayColor.a = 1;
             this.uiDisplayOnSprite.color = displayColor;
-            // Stops tweens on this object; the pulse tween itself runs on uiDisplayOn.
-            iTween.Stop(this.gameObject);
+            // Stops the last pulse's tween, which runs on uiDisplayOn.
+            iTween.Stop(this.uiDisplayOn);
 
             // Fades the lit display from full to zero over 0.5 s each beep.
             iTween.ValueTo(this.uiDisplayOn, new Boo.Lang.Hash

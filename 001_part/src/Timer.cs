@@ -327,8 +327,8 @@ public class Timer : MonoBehaviour
             minutes = "0" + minutes;
         }
         mills = aMillis.ToString("f0");
-        // Padding keeps the string at least two characters long, so Substring(0, 2) cannot throw.
-        if (mills.Length < 3)
+        // Padding to three digits keeps Substring(0, 2) on the hundredths and from throwing.
+        if (mills.Length == 2)
         {
             mills = "0" + mills;
         }

@@ -45,12 +45,14 @@ public class ToxicCounter : MonoBehaviour
 	/// </summary>
 	public virtual void DisplayToxicCounter()
 	{
-		hideActive = false;
 		timeEntered = Time.time;
-		if (toxicCounterRef.activeSelf)
+		// A hide still turning the panel away is turned back.
+		if (toxicCounterRef.activeSelf && !hideActive)
 		{
 			return;
 		}
+		hideActive = false;
+		iTween.Stop(toxicCounterRef);
 		toxicCounterRef.SetActive(true);
 		// Starts at 90 degrees so it turns into view toward 0.
 		transform.eulerAngles = new Vector3((float)90, transform.eulerAngles.y, transform.eulerAngles.z);

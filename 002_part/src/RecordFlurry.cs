@@ -142,6 +142,7 @@ public class RecordFlurry: MonoBehaviour {
 		dict.Add("Game Completed", gameCompleted.ToString());
 		dict.Add("Rating Disabled", disableRating.ToString());
 		dict.Add("Rating Asked This Session", ratingAskedThisSession.ToString());
+		dict.Add("Ads Enabled", adsEnabled.ToString());
 
 		MonoBehaviour.print("Logging General Info");
 		FlurryAndroid.logEvent("GeneralInformation", dict);

@@ -128,6 +128,7 @@ namespace UnityEngine
 
 		// Nothing is drawn, so there is nothing to allocate.
 		public bool Create() { return true; }
+		public void Release() { }
 	}
 
 	public class Mesh : Object
