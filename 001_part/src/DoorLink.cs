@@ -151,9 +151,8 @@ public class DoorLink : MonoBehaviour
 		// Lands 2.6 units toward the camera from the target, with y forced to -1.26. For a room at
 		// (10, 3, 0) this gives (10, -1.26, -2.6).
 		playerRef.transform.position = new Vector3(0.0f, 0.0f, -2.6f) + roomToTravelTo.transform.position;
-		float num = -1.26f;
 		Vector3 position = playerRef.transform.position;
-		position.y = num;
+		position.y = -1.26f;
 		playerRef.transform.position = position;
 		iTween.FadeTo(curtainRef, new Hash
 		{
@@ -176,11 +175,11 @@ public class DoorLink : MonoBehaviour
 		// counts as fully searched.
 		if (gameObject.tag == "DoorInRoom")
 		{
-			bool flag = true;
-			int num = 0;
-			for (; num < Extensions.get_length(roomContents); num++)
+			bool allSearched = true;
+			int i = 0;
+			for (; i < Extensions.get_length(roomContents); i++)
 			{
-				GameObject roomObject = roomContents[num];
+				GameObject roomObject = roomContents[i];
 				if (roomObject == null)
 				{
 					continue;
@@ -189,53 +188,53 @@ public class DoorLink : MonoBehaviour
 				// active.
 				if (roomObject.tag == "Searchable")
 				{
-					Searchable component = roomObject.GetComponent<Searchable>();
-					if (!component.searchedFully)
+					Searchable searchable = roomObject.GetComponent<Searchable>();
+					if (!searchable.searchedFully)
 					{
-						flag = false;
+						allSearched = false;
 						break;
 					}
 				}
 				if (roomObject.tag == "Switch")
 				{
-					PartCollect component2 = roomObject.GetComponent<PartCollect>();
-					if (!component2.switchPulled && roomObject.activeSelf)
+					PartCollect partCollect = roomObject.GetComponent<PartCollect>();
+					if (!partCollect.switchPulled && roomObject.activeSelf)
 					{
-						flag = false;
+						allSearched = false;
 						break;
 					}
 				}
 				if (roomObject.tag == "Collectable")
 				{
-					CollectableCollect component3 = roomObject.GetComponent<CollectableCollect>();
-					if (!component3.collected && roomObject.activeSelf)
+					CollectableCollect collectable = roomObject.GetComponent<CollectableCollect>();
+					if (!collectable.collected && roomObject.activeSelf)
 					{
-						flag = false;
+						allSearched = false;
 						break;
 					}
 				}
 			}
-			if (flag)
+			if (allSearched)
 			{
 				// Never reset, so once searched it stays searched.
 				roomFullySearched = true;
 			}
 			// The spray goes on the destination door, which needs a DoorLink and a VisitSpray
 			// child.
-			DoorLink component4 = roomToTravelTo.GetComponent<DoorLink>();
-			if (!component4.isCoreRoomDoor)
+			DoorLink destinationLink = roomToTravelTo.GetComponent<DoorLink>();
+			if (!destinationLink.isCoreRoomDoor)
 			{
-				GameObject gameObject2 = roomToTravelTo.transform.Find("VisitSpray").gameObject;
-				exSpriteAnimation component5 = gameObject2.GetComponent<exSpriteAnimation>();
+				GameObject destinationSpray = roomToTravelTo.transform.Find("VisitSpray").gameObject;
+				exSpriteAnimation sprayAnimation = destinationSpray.GetComponent<exSpriteAnimation>();
 				if (roomFullySearched)
 				{
-					component5.Play("DoorFullyVisited");
+					sprayAnimation.Play("DoorFullyVisited");
 				}
 				else
 				{
-					component5.Play("DoorVisited");
+					sprayAnimation.Play("DoorVisited");
 				}
-				gameObject2.renderer.enabled = true;
+				destinationSpray.renderer.enabled = true;
 			}
 		}
 	}

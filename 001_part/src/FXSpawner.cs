@@ -36,7 +36,7 @@ public class FXSpawner : MonoBehaviour {
 	        allFXSpawnNodes = (Array)(System.Array)(GameObject.FindGameObjectsWithTag("FXSpawner"));
 	        var init = Init.init.GetComponent<Init>();
 	        Array activeSectors = init.activeSectors;
-	        Array temp =  new Array();
+	        Array matchingNodes =  new Array();
 	        int i = 0;
 	        while (i < allFXSpawnNodes.length) {
 	                GameObject fxSpawnNode = (GameObject)allFXSpawnNodes[i];
@@ -44,13 +44,13 @@ public class FXSpawner : MonoBehaviour {
 	                int j = 0;
 	                while (j < activeSectors.length) {
 	                    if (RuntimeServices.EqualityOperator(fxSpawnNodeInfoString, activeSectors[j])) {
-	                        temp.push(fxSpawnNode);
+	                        matchingNodes.push(fxSpawnNode);
 				        }
 	                j++;
 	                }
 	            i++;
 	        }
-	        fxSpawnNodes = temp;
+	        fxSpawnNodes = matchingNodes;
 	        if (GlobalManager.qualityLevel == qualityLevels.low) {
 	            // Low quality reduces the pool to a third, using integer division, so 10 becomes
 	            // 3.
@@ -77,7 +77,7 @@ public class FXSpawner : MonoBehaviour {
 	                var fxXSpawnPos = UnityEngine.Random.Range(fxSpawnNodeMin.x, fxSpawnNodeMax.x);
 	                var fxYSpawnPos = fxSpawnNode.transform.position.y;
 	                Vector3 fxSpawnPos = new Vector3(fxXSpawnPos,fxYSpawnPos,fxSpawnNode.transform.position.z);
-	                var fxToBeSpawned = possibleFX[UnityEngine.Random.Range(0, ((System.Array) possibleFX).Length)];
+	                var fxToBeSpawned = possibleFX[UnityEngine.Random.Range(0, possibleFX.Length)];
 	                var fxSpawned = (GameObject)UnityEngine.Object.Instantiate(fxToBeSpawned,fxSpawnPos,Quaternion.Euler(new Vector3(90,180,-90)));
 	                // The running counter makes each instance name unique.
 	                fxSpawned.name+= counter.ToString();
@@ -112,12 +112,12 @@ public class FXSpawner : MonoBehaviour {
 	        // Casts upward from the player. The last FXSpawner-tagged hit becomes the sector where
 	        // rubble falls; with no hit, nothing spawns.
 	        raycastHitArray = Physics.RaycastAll(playerPosition,transform.up,100);
-	        int per = 0;
-	        while (per < raycastHitArray.Length) {
-	            if (raycastHitArray[per].transform.gameObject.tag == "FXSpawner") {
-	                sectorStopSpawn = raycastHitArray[per].transform.gameObject;
+	        int hitIndex = 0;
+	        while (hitIndex < raycastHitArray.Length) {
+	            if (raycastHitArray[hitIndex].transform.gameObject.tag == "FXSpawner") {
+	                sectorStopSpawn = raycastHitArray[hitIndex].transform.gameObject;
 		        }
-	        per++;
+	        hitIndex++;
 	        }
 	        if (!(sectorStopSpawn)) return;
 	        UnityEngine.Vector3 fxSpawnNodeMin = sectorStopSpawn.collider.bounds.min;

@@ -25,33 +25,32 @@ public class HazardSpawner : MonoBehaviour
         if (GlobalManager.debugMode)
             print("HazardSpawner Start()");
         hazardSpawnNodes = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array spawnerObjects = new UnityScript.Lang.Array();
         // Nodes in sectors that are not active are dropped below, so hazards only appear in open
         // parts of the map.
-        array = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("HazardSpawner");
-        Init component = Init.init.GetComponent<Init>();
-        UnityScript.Lang.Array activeSectors = component.activeSectors;
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        for (int num = 0; num < array.length; num++)
+        spawnerObjects = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("HazardSpawner");
+        UnityScript.Lang.Array activeSectors = Init.init.GetComponent<Init>().activeSectors;
+        UnityScript.Lang.Array activeNodes = new UnityScript.Lang.Array();
+        for (int nodeIndex = 0; nodeIndex < spawnerObjects.length; nodeIndex++)
         {
-            object obj = array[num];
-            if (!(obj is GameObject))
-                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-            GameObject gameObject = (GameObject)obj;
-            HazardNode component2 = gameObject.GetComponent<HazardNode>();
-            string text = ((Enum)component2.BelongsToSector).ToString();
+            object nodeEntry = spawnerObjects[nodeIndex];
+            if (!(nodeEntry is GameObject))
+                nodeEntry = RuntimeServices.Coerce(nodeEntry, typeof(GameObject));
+            GameObject node = (GameObject)nodeEntry;
+            HazardNode hazardNode = node.GetComponent<HazardNode>();
+            string nodeSector = hazardNode.BelongsToSector.ToString();
             for (int i = 0; i < activeSectors.length; i++)
             {
-                object obj2 = activeSectors[i];
-                if (!(obj2 is string))
-                    obj2 = RuntimeServices.Coerce(obj2, typeof(string));
-                string text2 = (string)obj2;
-                if (text == text2)
-                    array2.push((object)gameObject);
+                object sectorEntry = activeSectors[i];
+                if (!(sectorEntry is string))
+                    sectorEntry = RuntimeServices.Coerce(sectorEntry, typeof(string));
+                string activeSector = (string)sectorEntry;
+                if (nodeSector == activeSector)
+                    activeNodes.push(node);
             }
         }
 
-        hazardSpawnNodes = array2;
+        hazardSpawnNodes = activeNodes;
         // Runs as a coroutine because each placement waits a frame-slice before it is accepted or
         // moved.
         StartCoroutine(SpawnHazards());

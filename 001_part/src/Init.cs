@@ -152,11 +152,10 @@ public class Init : MonoBehaviour
 		for (int i = 0; i < length; i++)
         {
 			int index = UnityEngine.Random.Range(0, floorInstances.length);
-			List<GameObject> list = floorOrder;
 			object obj = floorInstances[index];
 			if (!(obj is GameObject))
 				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			list.Add((GameObject)obj);
+			floorOrder.Add((GameObject)obj);
 			floorInstances.RemoveAt(index);
 		}
 	}
@@ -187,45 +186,45 @@ public class Init : MonoBehaviour
 	public virtual void PrepareFloor(GameObject floorToPrep)
 	{
 		DoorLink doorLink = null;
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> floorNodes = new List<GameObject>();
 		for (int i = 0; i < doorSpawnNodes.length; i++)
 		{
 			object obj = doorSpawnNodes[i];
 			if (!(obj is GameObject))
 				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			GameObject gameObject = (GameObject)obj;
-			if (gameObject == null)
+			GameObject node = (GameObject)obj;
+			if (node == null)
 				continue;
-			doorLink = gameObject.GetComponent<DoorLink>();
-			BelongsToFloor component = floorToPrep.GetComponent<BelongsToFloor>();
-            if (doorLink.BelongsToFloor == component.Floor)
+			doorLink = node.GetComponent<DoorLink>();
+			BelongsToFloor floorMarker = floorToPrep.GetComponent<BelongsToFloor>();
+            if (doorLink.BelongsToFloor == floorMarker.Floor)
             {
 				print(floorToPrep);
-				list.Add(gameObject);
+				floorNodes.Add(node);
 			}
 		}
 		// Throws if no door node belongs to this floor.
-		int index = UnityEngine.Random.Range(0, list.Count);
-		GameObject gameObject2 = list[index];
-		list.RemoveAt(index);
-		for (int j = 0; j < list.Count; j++)
+		int index = UnityEngine.Random.Range(0, floorNodes.Count);
+		GameObject elevatorNode = floorNodes[index];
+		floorNodes.RemoveAt(index);
+		for (int j = 0; j < floorNodes.Count; j++)
 		{
-			GameObject gameObject = list[j];
+			GameObject node = floorNodes[j];
 			// When every in-room door is used up the list is filled again, so in-room doors can be
 			// shared across floors.
 			if (doorsInRoom.length == 0)
 				doorsInRoom = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("DoorInRoom");
-			int index2 = UnityEngine.Random.Range(0, doorsInRoom.length);
-			DoorLink doorLink2 = ((GameObject)doorsInRoom[index2]).GetComponent<DoorLink>();
-			doorLink2.roomToTravelTo = gameObject;
-			doorLink = gameObject.GetComponent<DoorLink>();
-			doorLink.roomToTravelTo = (GameObject)doorsInRoom[index2];
-			doorsInRoom.RemoveAt(index2);
+			int roomDoorIndex = UnityEngine.Random.Range(0, doorsInRoom.length);
+			DoorLink roomDoorLink = ((GameObject)doorsInRoom[roomDoorIndex]).GetComponent<DoorLink>();
+			roomDoorLink.roomToTravelTo = node;
+			doorLink = node.GetComponent<DoorLink>();
+			doorLink.roomToTravelTo = (GameObject)doorsInRoom[roomDoorIndex];
+			doorsInRoom.RemoveAt(roomDoorIndex);
 		}
-		GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(elevatorDoorPrefab, gameObject2.transform.position, gameObject2.transform.rotation);
-		elevatorsGenerated.Add(gameObject3);
-		elevatorForPercievedFloor = gameObject3;
-		UnityEngine.Object.Destroy(gameObject2);
+		GameObject elevator = (GameObject)UnityEngine.Object.Instantiate(elevatorDoorPrefab, elevatorNode.transform.position, elevatorNode.transform.rotation);
+		elevatorsGenerated.Add(elevator);
+		elevatorForPercievedFloor = elevator;
+		UnityEngine.Object.Destroy(elevatorNode);
 	}
 
 	/// <summary>
@@ -235,84 +234,84 @@ public class Init : MonoBehaviour
 	{
 		blockers = new UnityScript.Lang.Array();
 		blockers = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Blocker");
-		int num = 2;
+		int randomSectorCount = 2;
 		activeSectors = new UnityScript.Lang.Array();
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array sectorNames = new UnityScript.Lang.Array();
 		// Names are removed as they are drawn, so no sector is picked twice.
-		array = (UnityScript.Lang.Array)Enum.GetNames(typeof(Sectors));
+		sectorNames = (UnityScript.Lang.Array)Enum.GetNames(typeof(Sectors));
 		activeSectors.push("Sector00");
-		for (int j = 1; j <= num; j++)
+		for (int j = 1; j <= randomSectorCount; j++)
 		{
-			bool flag = false;
-			while (!flag)
+			bool picked = false;
+			while (!picked)
 			{
-				int index = UnityEngine.Random.Range(0, array.length);
-				object obj2 = array[index];
-				if (!(obj2 is string))
-					obj2 = RuntimeServices.Coerce(obj2, typeof(string));
-				string text2 = (string)obj2;
-				array.RemoveAt(index);
-				if (text2 == "Sector05")
+				int index = UnityEngine.Random.Range(0, sectorNames.length);
+				object drawn = sectorNames[index];
+				if (!(drawn is string))
+					drawn = RuntimeServices.Coerce(drawn, typeof(string));
+				string sectorName = (string)drawn;
+				sectorNames.RemoveAt(index);
+				if (sectorName == "Sector05")
 				{
-					bool flag2 = false;
+					bool hasSector04 = false;
 					for (int k = 0; k < activeSectors.length; k++)
 					{
-						object obj3 = activeSectors[k];
-						if (!(obj3 is string))
-							obj3 = RuntimeServices.Coerce(obj3, typeof(string));
-						string text3 = (string)obj3;
-						if (text3 == "Sector04")
-							flag2 = true;
+						object entry = activeSectors[k];
+						if (!(entry is string))
+							entry = RuntimeServices.Coerce(entry, typeof(string));
+						string activeSector = (string)entry;
+						if (activeSector == "Sector04")
+							hasSector04 = true;
 					}
-					if (flag2)
+					if (hasSector04)
 					{
-						activeSectors.push(text2);
-						flag = true;
+						activeSectors.push(sectorName);
+						picked = true;
 					}
-					else if (num - j > 0)
+					else if (randomSectorCount - j > 0)
 					{
 						print("Sector05 was chosen first, so adding Sector04 as well");
 						activeSectors.push("Sector04");
-						activeSectors.push(text2);
+						activeSectors.push(sectorName);
 						j++;
-						flag = true;
+						picked = true;
 					}
 				}
-				else if (text2 != "Sector00")
+				else if (sectorName != "Sector00")
 				{
-					activeSectors.push(text2);
-					flag = true;
+					activeSectors.push(sectorName);
+					picked = true;
 				}
 			}
 		}
 		for (int l = 0; l < blockers.length; l++)
 		{
-			object obj4 = blockers[l];
-			if (!(obj4 is GameObject))
-				obj4 = RuntimeServices.Coerce(obj4, typeof(GameObject));
-			GameObject gameObject = (GameObject)obj4;
+			object obj = blockers[l];
+			if (!(obj is GameObject))
+				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+			GameObject blockerObject = (GameObject)obj;
 			Blocker blocker = null;
 			try
 			{
-				blocker = gameObject.GetComponent<Blocker>();
+				blocker = blockerObject.GetComponent<Blocker>();
 			}
 			catch (Exception)
 			{
 			}
-			bool flag3 = true;
+			bool sectorClosed = true;
 			for (int m = 0; m < activeSectors.length; m++)
 			{
-				object obj5 = activeSectors[m];
-				if (!(obj5 is string))
-					obj5 = RuntimeServices.Coerce(obj5, typeof(string));
-				string text4 = (string)obj5;
-				if (((Enum)blocker.BelongsToSector).ToString() == text4)
-					flag3 = false;
+				object entry = activeSectors[m];
+				if (!(entry is string))
+					entry = RuntimeServices.Coerce(entry, typeof(string));
+				string activeSector = (string)entry;
+				if (blocker.BelongsToSector.ToString() == activeSector)
+					sectorClosed = false;
 			}
 			// A blocker is destroyed when its sector is active, so blockers remain only around
 			// closed sectors.
-			if (!flag3)
-				UnityEngine.Object.Destroy(gameObject);
+			if (!sectorClosed)
+				UnityEngine.Object.Destroy(blockerObject);
 		}
 	}
 
@@ -331,60 +330,59 @@ public class Init : MonoBehaviour
 			object obj = doorsInRoom[i];
 			if (!(obj is GameObject))
 				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			GameObject gameObject = (GameObject)obj;
-			DoorLink doorLink = gameObject.GetComponent<DoorLink>();
-            int num;
-            num = default(int);
-            GameObject gameObject2 = null;
-			bool flag = false;
+			GameObject roomDoor = (GameObject)obj;
+			DoorLink doorLink = roomDoor.GetComponent<DoorLink>();
+            int nodeIndex;
+            nodeIndex = default(int);
+            GameObject node = null;
+			bool found = false;
 			// Keeps drawing until a node in an active sector is found; a core-room door also needs
 			// a node that can reach the core.
-			while (!flag)
+			while (!found)
 			{
-				num = UnityEngine.Random.Range(0, doorSpawnNodes.length);
-				object obj2 = doorSpawnNodes[num];
-				if (!(obj2 is GameObject))
-					obj2 = RuntimeServices.Coerce(obj2, typeof(GameObject));
-				gameObject2 = (GameObject)obj2;
-				DoorLink doorLink2 = gameObject2.GetComponent<DoorLink>();
-				DoorLink doorLink3 = gameObject.GetComponent<DoorLink>();
-				if (doorLink3.isCoreRoomDoor && !doorLink2.canGoToCore)
+				nodeIndex = UnityEngine.Random.Range(0, doorSpawnNodes.length);
+				object drawn = doorSpawnNodes[nodeIndex];
+				if (!(drawn is GameObject))
+					drawn = RuntimeServices.Coerce(drawn, typeof(GameObject));
+				node = (GameObject)drawn;
+				DoorLink nodeLink = node.GetComponent<DoorLink>();
+				DoorLink roomDoorLink = roomDoor.GetComponent<DoorLink>();
+				if (roomDoorLink.isCoreRoomDoor && !nodeLink.canGoToCore)
 					continue;
 				for (int j = 0; j < activeSectors.length; j++)
 				{
-					object obj3 = activeSectors[j];
-					if (!(obj3 is string))
-						obj3 = RuntimeServices.Coerce(obj3, typeof(string));
-					string text = (string)obj3;
-					if (((Enum)doorLink2.BelongsToSector).ToString() == text)
-						flag = true;
+					object entry = activeSectors[j];
+					if (!(entry is string))
+						entry = RuntimeServices.Coerce(entry, typeof(string));
+					string activeSector = (string)entry;
+					if (nodeLink.BelongsToSector.ToString() == activeSector)
+						found = true;
 				}
 			}
-			doorLink.roomToTravelTo = gameObject2;
-			DoorLink doorLink4 = gameObject2.GetComponent<DoorLink>();
-			doorLink4.roomToTravelTo = gameObject;
+			doorLink.roomToTravelTo = node;
+			node.GetComponent<DoorLink>().roomToTravelTo = roomDoor;
 			// The chosen node is taken out so no two in-room doors share it.
-			doorSpawnNodes.RemoveAt(num);
+			doorSpawnNodes.RemoveAt(nodeIndex);
 		}
 		for (int k = 0; k < doorSpawnNodes.length; k++)
 		{
-			object obj4 = doorSpawnNodes[k];
-			if (!(obj4 is GameObject))
-				obj4 = RuntimeServices.Coerce(obj4, typeof(GameObject));
-			GameObject gameObject3 = (GameObject)obj4;
-			UnityEngine.Object.Destroy(gameObject3);
+			object leftover = doorSpawnNodes[k];
+			if (!(leftover is GameObject))
+				leftover = RuntimeServices.Coerce(leftover, typeof(GameObject));
+			GameObject unusedNode = (GameObject)leftover;
+			UnityEngine.Object.Destroy(unusedNode);
 		}
 		// Swaps the node paired with the core-room door for a core-door prefab at the same spot
 		// and links the two.
 		if (coreRoomDoor != null)
 		{
-			DoorLink doorLink5 = coreRoomDoor.GetComponent<DoorLink>();
-			GameObject roomToTravelTo = doorLink5.roomToTravelTo;
-			GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(coreRoomDoorPrefab, roomToTravelTo.transform.position, roomToTravelTo.transform.rotation);
-			DoorLink doorLink6 = gameObject4.GetComponent<DoorLink>();
-			doorLink6.roomToTravelTo = coreRoomDoor;
-			doorLink6.isCoreRoomDoor = true;
-			doorLink5.roomToTravelTo = gameObject4;
+			DoorLink coreDoorLink = coreRoomDoor.GetComponent<DoorLink>();
+			GameObject roomToTravelTo = coreDoorLink.roomToTravelTo;
+			GameObject nodeCoreDoor = (GameObject)UnityEngine.Object.Instantiate(coreRoomDoorPrefab, roomToTravelTo.transform.position, roomToTravelTo.transform.rotation);
+			DoorLink nodeCoreDoorLink = nodeCoreDoor.GetComponent<DoorLink>();
+			nodeCoreDoorLink.roomToTravelTo = coreRoomDoor;
+			nodeCoreDoorLink.isCoreRoomDoor = true;
+			coreDoorLink.roomToTravelTo = nodeCoreDoor;
 			UnityEngine.Object.Destroy(roomToTravelTo);
 		}
 	}
@@ -401,90 +399,90 @@ public class Init : MonoBehaviour
 			object obj = collectables[i];
 			if (!(obj is GameObject))
 				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			GameObject gameObject = (GameObject)obj;
-			CollectableCollect collectableCollect = gameObject.GetComponent<CollectableCollect>();
-			bool flag = false;
+			GameObject collectable = (GameObject)obj;
+			CollectableCollect collectableCollect = collectable.GetComponent<CollectableCollect>();
+			bool inActiveSector = false;
 			if (collectableCollect.belongsToASector)
 			{
 				for (int j = 0; j < activeSectors.length; j++)
 				{
-					object obj2 = activeSectors[j];
-					if (!(obj2 is string))
-						obj2 = RuntimeServices.Coerce(obj2, typeof(string));
-					string text = (string)obj2;
+					object entry = activeSectors[j];
+					if (!(entry is string))
+						entry = RuntimeServices.Coerce(entry, typeof(string));
+					string activeSector = (string)entry;
 					
-                    if (((Enum)collectableCollect.BelongsToSector).ToString() == text)
+                    if (collectableCollect.BelongsToSector.ToString() == activeSector)
                     {
-						flag = true;
+						inActiveSector = true;
 					}
 				}
-				if (!flag)
+				if (!inActiveSector)
 				{
-					UnityEngine.Object.Destroy(gameObject);
+					UnityEngine.Object.Destroy(collectable);
 					collectables.RemoveAt(i--);
 				}
 			}
 		}
 		if (collectables.Count != 0)
 		{
-			object obj3 = collectables[UnityEngine.Random.Range(0, collectables.length)];
-			if (!(obj3 is GameObject))
-				obj3 = RuntimeServices.Coerce(obj3, typeof(GameObject));
-			GameObject gameObject2 = (GameObject)obj3;
+			object chosen = collectables[UnityEngine.Random.Range(0, collectables.length)];
+			if (!(chosen is GameObject))
+				chosen = RuntimeServices.Coerce(chosen, typeof(GameObject));
+			GameObject kept = (GameObject)chosen;
 			for (int k = 0; k < collectables.length; k++)
 			{
-				object obj4 = collectables[k];
-				if (!(obj4 is GameObject))
-					obj4 = RuntimeServices.Coerce(obj4, typeof(GameObject));
-				GameObject gameObject3 = (GameObject)obj4;
-				if (gameObject3 != gameObject2)
-					UnityEngine.Object.Destroy(gameObject3);
+				object other = collectables[k];
+				if (!(other is GameObject))
+					other = RuntimeServices.Coerce(other, typeof(GameObject));
+				GameObject otherCollectable = (GameObject)other;
+				if (otherCollectable != kept)
+					UnityEngine.Object.Destroy(otherCollectable);
 			}
 		}
 	}
 
 	public virtual void InitSearchablesWithParts()
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-		array = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Searchable");
-		UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array candidates = new UnityScript.Lang.Array();
+		candidates = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Searchable");
+		UnityScript.Lang.Array picked = new UnityScript.Lang.Array();
 		// Five picks need at least five searchables.
 		for (int i = 0; i < 5; i++)
 		{
-			print("Searchables To Consider: " + array.length);
-			int index = UnityEngine.Random.Range(0, array.length);
-			array2.push(array[index]);
-			array.RemoveAt(index);
+			print("Searchables To Consider: " + candidates.length);
+			int index = UnityEngine.Random.Range(0, candidates.length);
+			picked.push(candidates[index]);
+			candidates.RemoveAt(index);
 		}
 		searchables = new UnityScript.Lang.Array();
-		for (int j = 0; j < array2.length; j++)
+		for (int j = 0; j < picked.length; j++)
 		{
-			object obj = array2[j];
+			object obj = picked[j];
 			if (!(obj is GameObject))
 				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			GameObject gameObject = (GameObject)obj;
-			gameObject.SendMessage("ContainsPart");
+			GameObject searchable = (GameObject)obj;
+			searchable.SendMessage("ContainsPart");
 		}
 	}
 
 	public virtual void InitSwitches()
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-		array = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Switch");
+		UnityScript.Lang.Array switches = new UnityScript.Lang.Array();
+		switches = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("Switch");
 		for (int i = 0; i < 5; i++)
 		{
 			// Five switches are removed from the list so they stay active, and every switch left
 			// in the list is turned off.
-			int index = UnityEngine.Random.Range(0, array.length);
-			array.RemoveAt(index);
+			int index = UnityEngine.Random.Range(0, switches.length);
+			switches.RemoveAt(index);
 		}
-		for (int j = 0; j < array.length; j++)
+		for (int j = 0; j < switches.length; j++)
 		{
-			object obj = array[j];
+			object obj = switches[j];
 			if (!(obj is GameObject))
 				obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-			GameObject gameObject = (GameObject)obj;
-			gameObject.SetActive(false);
+			GameObject switchObject = (GameObject)obj;
+			switchObject.SetActive(false);
 		}
 	}
 }

@@ -87,8 +87,8 @@ public class LevelGeneration : MonoBehaviour {
 	            foreach (object exitObject in activeExits) {
 	                string exitName = (string)exitObject;
 	                    float randomSeg;
-	                    GameObject spawnedSeg;
-	                    SegmentInfo currentSegInfo;
+	                    GameObject segPrefab;
+	                    SegmentInfo segSpawnedInfo;
 	                    // A west exit needs a neighbour that opens east, so the pick comes from
 	                    // segwExitE.
 	                    if (exitName == "westExit") {
@@ -97,13 +97,13 @@ public class LevelGeneration : MonoBehaviour {
                                 randomSeg = UnityEngine.Random.Range(0, segwExitE.length);
                                 // The lists hold indices into possibleSegments, boxed as objects,
                                 // so they are unboxed back to int.
-                                spawnedSeg = possibleSegments[RuntimeServices.UnboxInt32((segwExitE[(int)randomSeg]))];
-                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(spawnedSeg,levelGrid[gridYPos,gridXPos - 1].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
+                                segPrefab = possibleSegments[RuntimeServices.UnboxInt32((segwExitE[(int)randomSeg]))];
+                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(segPrefab,levelGrid[gridYPos,gridXPos - 1].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
                                 newSegsToProcess.push(segSpawned);
-                                currentSegInfo = segSpawned.GetComponent<SegmentInfo>();
-                                currentSegInfo.gridYPos = gridYPos;
-                                currentSegInfo.gridXPos = gridXPos - 1;
-                                segmentPositions.push(new Array(segSpawned,currentSegInfo.gridYPos,currentSegInfo.gridXPos));
+                                segSpawnedInfo = segSpawned.GetComponent<SegmentInfo>();
+                                segSpawnedInfo.gridYPos = gridYPos;
+                                segSpawnedInfo.gridXPos = gridXPos - 1;
+                                segmentPositions.push(new Array(segSpawned,segSpawnedInfo.gridYPos,segSpawnedInfo.gridXPos));
 				            }
 
                         }
@@ -113,13 +113,13 @@ public class LevelGeneration : MonoBehaviour {
                             if (CheckPos(gridYPos + 1, gridXPos)) {
                                 // A north exit is matched with a segment that opens south.
                                 randomSeg = UnityEngine.Random.Range(0, segwExitS.length);
-                                spawnedSeg = possibleSegments[RuntimeServices.UnboxInt32((segwExitS[(int)randomSeg]))];
-                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(spawnedSeg,levelGrid[gridYPos + 1,gridXPos].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
+                                segPrefab = possibleSegments[RuntimeServices.UnboxInt32((segwExitS[(int)randomSeg]))];
+                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(segPrefab,levelGrid[gridYPos + 1,gridXPos].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
                                 newSegsToProcess.push(segSpawned);
-                                currentSegInfo = segSpawned.GetComponent<SegmentInfo>();
-                                currentSegInfo.gridYPos = gridYPos + 1;
-                                currentSegInfo.gridXPos = gridXPos;
-                                segmentPositions.push(new Array(segSpawned,currentSegInfo.gridYPos,currentSegInfo.gridXPos));
+                                segSpawnedInfo = segSpawned.GetComponent<SegmentInfo>();
+                                segSpawnedInfo.gridYPos = gridYPos + 1;
+                                segSpawnedInfo.gridXPos = gridXPos;
+                                segmentPositions.push(new Array(segSpawned,segSpawnedInfo.gridYPos,segSpawnedInfo.gridXPos));
 				            }
 
                         }
@@ -128,13 +128,13 @@ public class LevelGeneration : MonoBehaviour {
                                 // An east exit is matched with a segment that opens west.
                                 randomSeg = UnityEngine.Random.Range(0, segwExitW.length);
                                 randomSeg = UnityEngine.Random.Range(0, segwExitW.length);
-                                spawnedSeg = possibleSegments[RuntimeServices.UnboxInt32((segwExitW[(int)randomSeg]))];
-                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(spawnedSeg,levelGrid[gridYPos,gridXPos + 1].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
+                                segPrefab = possibleSegments[RuntimeServices.UnboxInt32((segwExitW[(int)randomSeg]))];
+                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(segPrefab,levelGrid[gridYPos,gridXPos + 1].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
                                 newSegsToProcess.push(segSpawned);
-                                currentSegInfo = segSpawned.GetComponent<SegmentInfo>();
-                                currentSegInfo.gridYPos = gridYPos;
-                                currentSegInfo.gridXPos = gridXPos + 1;
-                                segmentPositions.push(new Array(segSpawned,currentSegInfo.gridYPos,currentSegInfo.gridXPos));
+                                segSpawnedInfo = segSpawned.GetComponent<SegmentInfo>();
+                                segSpawnedInfo.gridYPos = gridYPos;
+                                segSpawnedInfo.gridXPos = gridXPos + 1;
+                                segmentPositions.push(new Array(segSpawned,segSpawnedInfo.gridYPos,segSpawnedInfo.gridXPos));
 				            }
 
                         }
@@ -143,13 +143,13 @@ public class LevelGeneration : MonoBehaviour {
                             // north.
                             if (CheckPos(gridYPos - 1, gridXPos)) {
                                 randomSeg = UnityEngine.Random.Range(0, segwExitN.length);
-                                spawnedSeg = possibleSegments[RuntimeServices.UnboxInt32((segwExitN[(int)randomSeg]))];
-                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(spawnedSeg,levelGrid[gridYPos - 1,gridXPos].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
+                                segPrefab = possibleSegments[RuntimeServices.UnboxInt32((segwExitN[(int)randomSeg]))];
+                                GameObject segSpawned = (GameObject)UnityEngine.Object.Instantiate(segPrefab,levelGrid[gridYPos - 1,gridXPos].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
                                 newSegsToProcess.push(segSpawned);
-                                currentSegInfo = segSpawned.GetComponent<SegmentInfo>();
-                                currentSegInfo.gridYPos = gridYPos - 1;
-                                currentSegInfo.gridXPos = gridXPos;
-                                segmentPositions.push(new Array(segSpawned,currentSegInfo.gridYPos,currentSegInfo.gridXPos));
+                                segSpawnedInfo = segSpawned.GetComponent<SegmentInfo>();
+                                segSpawnedInfo.gridYPos = gridYPos - 1;
+                                segSpawnedInfo.gridXPos = gridXPos;
+                                segmentPositions.push(new Array(segSpawned,segSpawnedInfo.gridYPos,segSpawnedInfo.gridXPos));
                             }
 
                         }
@@ -269,14 +269,14 @@ public class LevelGeneration : MonoBehaviour {
 	        levelGrid = (GameObject[,])(System.Array.CreateInstance(typeof(GameObject),gridHeight,gridWidth));
 	        float tileYLength = 7;
 	        float tileXLength = 15;
-	        float columnPadding = 11;
-	        float columnCount = 0;
+	        float rowPadding = 11;
+	        float rowIndex = 0;
 	        int j = 0;
 	        while (j < gridHeight) {
-	            columnCount = j;
+	            rowIndex = j;
 	            // Each row is 7 units deep plus 11 units of padding, so row j sits at z = 18 * j
 	            // (row 4 is at z = 72). Columns are 15 units apart along x.
-	            float yPos = ((columnCount * tileYLength) + (columnCount * columnPadding));
+	            float yPos = ((rowIndex * tileYLength) + (rowIndex * rowPadding));
 	            int i = 0;
 	            while (i < gridWidth) {
 	                    float xPos = (tileXLength * i);
@@ -300,8 +300,8 @@ public class LevelGeneration : MonoBehaviour {
 	                GameObject currentSeg = (GameObject)segPosPair[0];
 	                SegmentInfo currentSegInfo = currentSeg.GetComponent<SegmentInfo>();
 	                if (currentSegInfo.northExit) {
-	                    object newHall = possibleHallways[UnityEngine.Random.Range(0, possibleHallways.Length)];
-	                    UnityEngine.Object.Instantiate((UnityEngine.Object)newHall,levelGrid[RuntimeServices.UnboxInt32((segPosPair[1])),RuntimeServices.UnboxInt32((segPosPair[2]))].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
+	                    GameObject newHall = possibleHallways[UnityEngine.Random.Range(0, possibleHallways.Length)];
+	                    UnityEngine.Object.Instantiate(newHall,levelGrid[RuntimeServices.UnboxInt32((segPosPair[1])),RuntimeServices.UnboxInt32((segPosPair[2]))].transform.position,Quaternion.Euler(new Vector3(-90,180,0)));
 	                }
 	        }
 	}

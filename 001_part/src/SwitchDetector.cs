@@ -49,11 +49,11 @@ public class SwitchDetector : MonoBehaviour
             // Records the door leading to any room with an active Switch.
             for (var j = 0; j < Extensions.get_length((System.Array) doorLinkRef.roomContents); j++)
             {
-                GameObject s = doorLinkRef.roomContents[j];
+                GameObject roomObject = doorLinkRef.roomContents[j];
                 // Null entries (destroyed collectables) are skipped.
-                if ((UnityEngine.Object) s == (UnityEngine.Object) null)
+                if (roomObject == null)
                     continue;
-                if (s.tag == "Switch" && s.activeSelf)
+                if (roomObject.tag == "Switch" && roomObject.activeSelf)
                     this.switchDoors.push(doorLinkRef.roomToTravelTo);
             }
         }
@@ -73,26 +73,24 @@ public class SwitchDetector : MonoBehaviour
 
         GameObject a = null;
         // Sentinel larger than any room distance.
-        float b = 100000f;
+        float nearestDistance = 100000f;
         for (int i = 0; i < this.switchDoors.length; i++)
         {
-            var gameObject1 = switchDoors[i] as GameObject;
-            if (gameObject1 == null)
+            var switchRoom = switchDoors[i] as GameObject;
+            if (switchRoom == null)
             {
-                var obj = switchDoors[i];
-                var destType = typeof(GameObject);
-                gameObject1 = (GameObject) RuntimeServices.Coerce(obj, destType);
+                switchRoom = (GameObject) RuntimeServices.Coerce(switchDoors[i], typeof(GameObject));
             }
 
-            float f = Vector3.Distance(this.playerRef.transform.position, gameObject1.transform.position);
-            b = Mathf.Min(f, b);
+            float distance = Vector3.Distance(this.playerRef.transform.position, switchRoom.transform.position);
+            nearestDistance = Mathf.Min(distance, nearestDistance);
         }
 
-        if (b <= 50)
+        if (nearestDistance <= 50)
         {
             // Beep interval scales with distance: 25 units gives 1 s, 50 gives 2 s, touching gives
             // 0.
-            this.pingPongTime = (b / 50) * 2;
+            this.pingPongTime = (nearestDistance / 50) * 2;
             // Only one pulse coroutine runs; leaving range clears beepActive and stops its loop.
             if (!this.beepActive)
             {
