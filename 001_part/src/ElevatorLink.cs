@@ -38,7 +38,7 @@ public class ElevatorLink: MonoBehaviour {
 		curtainRef = GameObject.FindWithTag("Curtain");
 		
 		doorPromptRef = PromptInit.doorPromptRef;
-		doorPromptText = doorPromptRef.GetComponent<exSpriteFont>() as exSpriteFont;
+		doorPromptText = doorPromptRef.GetComponent<exSpriteFont>();
 
 	}
 	

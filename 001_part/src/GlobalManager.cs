@@ -358,11 +358,11 @@ public class GlobalManager : MonoBehaviour
 
     public virtual void checkInventoryDisplay()
     {
-        for (int num1 = 0; num1 < 10; num1++)
+        for (int i = 0; i < 10; i++)
         {
             // Any one unlocked item (lock flag false) is enough to show the inventory. The flag is
             // never set back to false here.
-            if (!RuntimeServices.ToBool(lockStatus[itemNames[num1]]))
+            if (!RuntimeServices.ToBool(lockStatus[itemNames[i]]))
                 displayInventoryScreen = true;
         }
         print("Should I display the Inventory Screen? " + displayInventoryScreen);
@@ -376,14 +376,14 @@ public class GlobalManager : MonoBehaviour
 
     public virtual void ChooseCollectableToWin()
     {
-        UnityScript.Lang.Array tempItems = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array lockedItems = new UnityScript.Lang.Array();
         for (int i = 0; i < 10; i++)
         {
             // Only locked items are candidates; index 0 is Empty, never an item to win.
-            if (RuntimeServices.ToBool(lockStatus[itemNames[i]]) && i != 0) tempItems.push(i);
+            if (RuntimeServices.ToBool(lockStatus[itemNames[i]]) && i != 0) lockedItems.push(i);
         }
-        if (tempItems.length > 0)
-            collectableToWin = (itemEnum) tempItems[UnityEngine.Random.Range(0, tempItems.length)];
+        if (lockedItems.length > 0)
+            collectableToWin = (itemEnum) lockedItems[UnityEngine.Random.Range(0, lockedItems.length)];
         else
             collectableToWin = itemEnum.Empty;
         // This indexes itemNames by the enum value, so the enum order must match Enum.GetNames.

@@ -27,7 +27,7 @@ public class GlobalTintManager : MonoBehaviour
 		// Test helper: starts 99 flickers, one every 3 seconds.
 		while (i < 99)
 		{
-			yield return new WaitForSeconds((float) 3);
+			yield return new WaitForSeconds(3);
 			StartCoroutine_Auto(FlickerLights());
 			i++;
 		}
@@ -46,38 +46,38 @@ public class GlobalTintManager : MonoBehaviour
 
 	public virtual IEnumerator FlickerLights()
 	{
-		Color flickerColor = new Color((float)0.4,(float)0.4,(float)0.4,(float)1);
+		Color flickerColor = new Color(0.4f,0.4f,0.4f,1);
 		// The int overload returns 1 to 4, so values 3 and 4 take the long flicker, a 50% chance.
 		if (UnityEngine.Random.Range(1, 5) > 2)
 		{
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.15);
+			yield return new WaitForSeconds(0.15f);
 			setIntensity(Color.white);
-			yield return new WaitForSeconds((float) 0.04);
+			yield return new WaitForSeconds(0.04f);
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.04);
+			yield return new WaitForSeconds(0.04f);
 			setIntensity(Color.white);
-			yield return new WaitForSeconds((float) 0.02);
+			yield return new WaitForSeconds(0.02f);
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.04);
+			yield return new WaitForSeconds(0.04f);
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.01);
+			yield return new WaitForSeconds(0.01f);
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.02);
+			yield return new WaitForSeconds(0.02f);
 			setIntensity(Color.white);
 			// The fade back to white uses the shared tween name "GlobalTintTween", and each step
 			// calls setIntensity.
-			iTween.ValueTo(gameObject, iTween.Hash("name", "GlobalTintTween", "from", flickerColor, "to", Color.white, "time", (float) 0.55, "easetype", "easeInCubic", "onupdate", "setIntensity"));
+			iTween.ValueTo(gameObject, iTween.Hash("name", "GlobalTintTween", "from", flickerColor, "to", Color.white, "time", 0.55f, "easetype", "easeInCubic", "onupdate", "setIntensity"));
 		}
 		else
 		{
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.04);
+			yield return new WaitForSeconds(0.04f);
 			setIntensity(Color.white);
-			yield return new WaitForSeconds((float) 0.02);
+			yield return new WaitForSeconds(0.02f);
 			setIntensity(flickerColor);
-			yield return new WaitForSeconds((float) 0.04);
-			iTween.ValueTo(gameObject, iTween.Hash("name", "GlobalTintTween", "from", flickerColor, "to", Color.white, "time", (float) 0.05, "easetype", "easeInCubic", "onupdate", "setIntensity"));
+			yield return new WaitForSeconds(0.04f);
+			iTween.ValueTo(gameObject, iTween.Hash("name", "GlobalTintTween", "from", flickerColor, "to", Color.white, "time", 0.05f, "easetype", "easeInCubic", "onupdate", "setIntensity"));
 		}
 	}
 
@@ -90,7 +90,7 @@ public class GlobalTintManager : MonoBehaviour
 		flickerLoopActive = false;
 		// Loops forever between white and warningColor until StopGlobalTint stops every tween on
 		// this object.
-		iTween.ValueTo(gameObject, iTween.Hash("name", "GlobalTintTween", "from", Color.white, "to", warningColor, "time", (float) 0.55, "looptype", "pingPong", "onupdate", "setIntensity"));
+		iTween.ValueTo(gameObject, iTween.Hash("name", "GlobalTintTween", "from", Color.white, "to", warningColor, "time", 0.55f, "looptype", "pingPong", "onupdate", "setIntensity"));
 	}
 
 	public virtual void StopGlobalTint()

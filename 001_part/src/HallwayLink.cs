@@ -108,12 +108,12 @@ public class HallwayLink : MonoBehaviour {
 		//Tween Stuffz
 		var xTween = nodeToTravelTo.transform.position.x;
 		var yTween = playerCameraRef.transform.position.y;
-		var v1 = new Vector3(xTween, yTween, nodeToTravelTo.transform.position.z);
-			iTween.MoveTo(playerCameraRef, new Hashtable { { "position", v1 }, { "time", 0.55f }, { "easetype", "easeOutCubic" }, { "oncompletetarget", gameObject }, { "oncomplete", "EndTween" } });
+		var destination = new Vector3(xTween, yTween, nodeToTravelTo.transform.position.z);
+			iTween.MoveTo(playerCameraRef, new Hashtable { { "position", destination }, { "time", 0.55f }, { "easetype", "easeOutCubic" }, { "oncompletetarget", gameObject }, { "oncomplete", "EndTween" } });
 			
 			
 		//Assign new player warp dummy
-		PlayerWarpDummy.playerWarpDummy.transform.position = v1;	
+		PlayerWarpDummy.playerWarpDummy.transform.position = destination;
 		
 		// Mirrors the dummy to match the player's facing by forcing the sign of its x scale.
 		if(PlayerController.isFacingRight){

@@ -87,7 +87,7 @@ public class Manager : UnityEngine.MonoBehaviour
         screenNoiseRef = UnityEngine.GameObject.Find("ScreenNoise");
         screenNoiseRef.renderer.enabled = false;
         winBannerRef = UnityEngine.GameObject.Find("WinBanner");
-        if ((UnityEngine.Object) winBannerRef != (UnityEngine.Object) null)
+        if (winBannerRef != null)
         {
             winBannerRef.renderer.enabled = false;
         }
@@ -110,7 +110,7 @@ public class Manager : UnityEngine.MonoBehaviour
             insideHangarFinal = false;
             CoreContainer = UnityEngine.GameObject.Find("CoreContainer");
         }
-        if ((UnityEngine.Object) partTotalUI != (UnityEngine.Object) null)
+        if (partTotalUI != null)
         {
             partTotalUIText = partTotalUI.GetComponent<UILabel>();
             // Shows progress as collected/required, for example "0/5" at the start with the
@@ -124,29 +124,28 @@ public class Manager : UnityEngine.MonoBehaviour
         defenseAvailable = defenseItems > 0;
         gamePaused = false;
         pauseCamera.SetActive(false);
-        UnityScript.Lang.Array ary = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array searchables = new UnityScript.Lang.Array();
         // Counts the searchables present at round start. searchablesSearched is compared against
         // this total by the end-of-round achievement check.
-        ary = (UnityScript.Lang.Array) (System.Array) UnityEngine.GameObject.FindGameObjectsWithTag("Searchable");
-        searchablesAvailable = ary.length;
+        searchables = (UnityScript.Lang.Array) (System.Array) UnityEngine.GameObject.FindGameObjectsWithTag("Searchable");
+        searchablesAvailable = searchables.length;
         searchablesSearched = 0;
         // The curtain starts fully opaque black and fades to transparent after 0.25 seconds, so
         // the level is revealed instead of popping in.
-        curtainRef.renderer.material.SetColor("_Color", new Color(((float) 0), ((float) 0), ((float) 0), ((float) 1)));
-        UnityEngine.GameObject curtain = curtainRef;
+        curtainRef.renderer.material.SetColor("_Color", new Color(0, 0, 0, 1));
         Boo.Lang.Hash fadeInArgs = new Boo.Lang.Hash();
         fadeInArgs.Add("alpha", 0);
         fadeInArgs.Add("delay", 0.25f);
         fadeInArgs.Add("time", 1);
         fadeInArgs.Add("easetype", "easeOutCubic");
-        iTween.FadeTo(curtain, fadeInArgs);
+        iTween.FadeTo(curtainRef, fadeInArgs);
         miniMapCam = UnityEngine.GameObject.Find("MinimapCamera").camera;
         uiCam = UnityEngine.GameObject.Find("UICamera").camera;
         if (!Init.debugUI)
         {
             useGUILayout = false;
         }
-        if (((bool) GlobalManager.globalManager))
+        if (GlobalManager.globalManager)
         {
             GlobalManager.collectableFound = false;
             GlobalManager.globalManager.SendMessage("ChooseCollectableToWin");
@@ -160,7 +159,7 @@ public class Manager : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (((bool) GlobalManager.globalManager))
+            if (GlobalManager.globalManager)
             {
                 GlobalManager.globalManager.SendMessage("IncrementEntryAttempt");
                 // Defaults to 0 if difficultyLevel is outside 0 to 3.
@@ -188,7 +187,7 @@ public class Manager : UnityEngine.MonoBehaviour
                         break;
                     }
                 }
-                RecordFlurry.StartRound(((System.Int32) GlobalManager.difficultyLevel), ((System.Int32) attemptRating), ((System.Int32) Timer.timeTillDetonate));
+                RecordFlurry.StartRound(GlobalManager.difficultyLevel, attemptRating, ((System.Int32) Timer.timeTillDetonate));
             }
             // Core audio starts two seconds in, via StartCoreAudio. A null array is skipped.
             StartCoroutine_Auto(StartCoreAudio());
@@ -291,8 +290,8 @@ public class Manager : UnityEngine.MonoBehaviour
         }
         if (Input.GetKeyUp("m"))
         {
-            UnityEngine.GameObject rm = UnityEngine.GameObject.Find("DoorCoreRoom(Clone)");
-            rm.SendMessage("ShowCoreRoomBrackets");
+            UnityEngine.GameObject coreRoomDoor = UnityEngine.GameObject.Find("DoorCoreRoom(Clone)");
+            coreRoomDoor.SendMessage("ShowCoreRoomBrackets");
         }
         if (Input.GetKeyUp("-"))
         {
@@ -300,7 +299,7 @@ public class Manager : UnityEngine.MonoBehaviour
             {
                 UnityEngine.Time.timeScale -= 5;
                 print("TimeScale = " + UnityEngine.Time.timeScale);
-                if ((bool) MessageDisplay.displayMessage)
+                if (MessageDisplay.displayMessage)
                 {
                     MessageDisplay.displayMessage.SendMessage("DisplayMessage", "TimeScale is" + UnityEngine.Time.timeScale);
                 }
@@ -329,7 +328,7 @@ public class Manager : UnityEngine.MonoBehaviour
         }
         defenseItems++;
         defenseItemsFound++;
-        PlayerController.player.audio.PlayOneShot(defenseItemFindSFX, ((float) 1));
+        PlayerController.player.audio.PlayOneShot(defenseItemFindSFX, 1);
         SearchingResults.searchResultState.SendMessage("DisplayState", "Item");
         UpdateDefenseText(defenseItems);
         itemCountText.SendMessage("CollectedItemFlash");
@@ -401,7 +400,7 @@ public class Manager : UnityEngine.MonoBehaviour
         PlayerController.player.audio.PlayOneShot(pickupSFX, 0.60f);
         // The switch sting plays half a second after the pickup sound so the two do not overlap.
         yield return new WaitForSeconds(0.5f);
-        PlayerController.player.audio.PlayOneShot(switchPullSting, ((float) 1));
+        PlayerController.player.audio.PlayOneShot(switchPullSting, 1);
     }
     public virtual void  CollectableFound()
     {
@@ -409,7 +408,7 @@ public class Manager : UnityEngine.MonoBehaviour
         PlayerController.player.audio.PlayOneShot(pickupCollectable, 0.40f);
         RecordFlurry.FoundCollectable();
         SearchingResults.searchResultState.SendMessage("DisplayState", "Collectable");
-        if ((UnityEngine.Object) GlobalManager.globalManager != (UnityEngine.Object) null)
+        if (GlobalManager.globalManager != null)
         {
             GlobalManager.globalManager.SendMessage("IncrementCollectablesFound");
         }
@@ -444,13 +443,12 @@ public class Manager : UnityEngine.MonoBehaviour
         // change.
         preventPause = true;
         gameWon = true;
-        PlayerController.player.audio.PlayOneShot(switchPullSting, ((float) 1));
+        PlayerController.player.audio.PlayOneShot(switchPullSting, 1);
         Timer.sharedInstance.Win();
         GlobalTintManager.instance.SendMessage("StopGlobalTint");
         for (Int32 i = 0; i < coreGlowObjects.Length; i++)
         {
-            UnityEngine.GameObject cgo = coreGlowObjects[i];
-            cgo.SendMessage("DoCoolDown");
+            coreGlowObjects[i].SendMessage("DoCoolDown");
         }
         cameraRef.SendMessage("StopShake");
         PlayerController.player.audio.Stop();
@@ -466,19 +464,18 @@ public class Manager : UnityEngine.MonoBehaviour
         // freshGameEnd is set in both the win and the explosion paths before ResetGame loads the
         // next scene.
         GlobalManager.freshGameEnd = true;
-        RecordFlurry.EndRound(((System.Int32) GlobalManager.difficultyLevel), ((System.Int32) GlobalManager.timesPlayed), true, ((System.Int32) partsCollected), defenseItemsFound, defenseItemsUsed, defenseItems, ((System.Int32) PlayerController.timesStunned));
+        RecordFlurry.EndRound(GlobalManager.difficultyLevel, GlobalManager.timesPlayed, true, partsCollected, defenseItemsFound, defenseItemsUsed, defenseItems, PlayerController.timesStunned);
         ReportEndRoundAchievements();
         // The curtain fade begins only after this eight-second pause. Its completion calls
         // ResetGame, which loads the results screen because gameWon is set above.
         yield return new WaitForSeconds(8);
-        UnityEngine.GameObject curtain = curtainRef;
         Boo.Lang.Hash fadeOutArgs = new Boo.Lang.Hash();
         fadeOutArgs.Add("alpha", 1);
         fadeOutArgs.Add("time", 5);
         fadeOutArgs.Add("easetype", "easeOutCubic");
         fadeOutArgs.Add("oncompletetarget", gameObject);
         fadeOutArgs.Add("oncomplete", "ResetGame");
-        iTween.FadeTo(curtain, fadeOutArgs);
+        iTween.FadeTo(curtainRef, fadeOutArgs);
     }
     public virtual IEnumerator Kaboom()
     {
@@ -496,12 +493,11 @@ public class Manager : UnityEngine.MonoBehaviour
         // white flash. The later ColorTo brings the emission back to black over five seconds
         // before ResetGame runs.
         curtainRef.renderer.material.SetColor("_Emission", Color.white);
-        UnityEngine.GameObject curtain = curtainRef;
         Boo.Lang.Hash flashArgs = new Boo.Lang.Hash();
         flashArgs.Add("alpha", 1);
         flashArgs.Add("time", 0.10f);
         flashArgs.Add("easetype", "easeOutCubic");
-        iTween.FadeTo(curtain, flashArgs);
+        iTween.FadeTo(curtainRef, flashArgs);
         partTotalUI.SetActive(false);
         PlayerController.instance.PlayerIsWarping();
         UIContainerRef.SetActive(false);
@@ -517,18 +513,16 @@ public class Manager : UnityEngine.MonoBehaviour
         }
         for (Int32 i = 0; i < audioSrcs.Length; i++)
         {
-            UnityEngine.AudioSource src = audioSrcs[i];
-            src.Stop();
+            audioSrcs[i].Stop();
         }
         PlayerController.player.audio.PlayOneShot(explosionSFX, 0.60f);
-        RecordFlurry.EndRound(((System.Int32) GlobalManager.difficultyLevel), ((System.Int32) GlobalManager.timesPlayed), false, ((System.Int32) partsCollected), defenseItemsFound, defenseItemsUsed, defenseItems, ((System.Int32) PlayerController.timesStunned));
+        RecordFlurry.EndRound(GlobalManager.difficultyLevel, GlobalManager.timesPlayed, false, partsCollected, defenseItemsFound, defenseItemsUsed, defenseItems, PlayerController.timesStunned);
         yield return new WaitForSeconds(0.1f);
         // The player's tweens are stopped first, so no running tween can move the player back down
         // after it is lifted to height 500.
         iTween.Stop(PlayerController.player);
-        Int32 height = 500;
         UnityEngine.Vector3 playerPosition = PlayerController.player.transform.position;
-        playerPosition.y = height;
+        playerPosition.y = 500;
         PlayerController.player.transform.position = playerPosition;
         GlobalManager.freshGameEnd = true;
         // Achievements are reported only after Timer.exploded has had the 0.1 second wait to
@@ -536,7 +530,6 @@ public class Manager : UnityEngine.MonoBehaviour
         // than this method's outcome.
         ReportEndRoundAchievements();
         yield return new WaitForSeconds(5);
-        UnityEngine.GameObject fadeCurtain = curtainRef;
         Boo.Lang.Hash colorArgs = new Boo.Lang.Hash();
         colorArgs.Add("color", Color.black);
         colorArgs.Add("namedcolorvalue", "_Emission");
@@ -544,14 +537,13 @@ public class Manager : UnityEngine.MonoBehaviour
         colorArgs.Add("easetype", "linear");
         colorArgs.Add("oncompletetarget", gameObject);
         colorArgs.Add("oncomplete", "ResetGame");
-        iTween.ColorTo(fadeCurtain, colorArgs);
+        iTween.ColorTo(curtainRef, colorArgs);
     }
     public virtual void  HideUI()
     {
         for (Int32 i = 0; i < UIGroups.Count; i++)
         {
-            UnityEngine.GameObject obj = UIGroups[i];
-            obj.SetActive(false);
+            UIGroups[i].SetActive(false);
         }
     }
     public virtual IEnumerator ResetGame()
@@ -588,7 +580,7 @@ public class Manager : UnityEngine.MonoBehaviour
         isUnPauseReleased = false;
         // With timeScale at 0, scaled coroutine waits and iTween animations freeze. QuitRound and
         // UnPauseGame both restore it to 1 before play or loading continues.
-        UnityEngine.Time.timeScale = ((float) 0);
+        UnityEngine.Time.timeScale = 0;
         gameCamera.SendMessage("PauseMusic", UnityEngine.SendMessageOptions.DontRequireReceiver);
         gameCamera.enabled = false;
         miniMapCamera.enabled = false;
@@ -609,7 +601,7 @@ public class Manager : UnityEngine.MonoBehaviour
         UnityEngine.AudioListener.pause = false;
         gamePaused = false;
         gameCamera.SendMessage("UnPauseMusic", UnityEngine.SendMessageOptions.DontRequireReceiver);
-        UnityEngine.Time.timeScale = ((float) 1);
+        UnityEngine.Time.timeScale = 1;
     }
     public virtual System.Boolean IsUnPauseReleased()
     {
@@ -617,7 +609,7 @@ public class Manager : UnityEngine.MonoBehaviour
     }
     public virtual void  OnApplicationPause()
     {
-        RecordFlurry.RecordPauseDuringGame(((int) GlobalManager.timesPlayed), partsCollected, defenseItems, Timer.timeTillDetonate, Timer.time);
+        RecordFlurry.RecordPauseDuringGame(GlobalManager.timesPlayed, partsCollected, defenseItems, Timer.timeTillDetonate, Timer.time);
     }
     public virtual void  QuitRound()
     {
@@ -627,12 +619,12 @@ public class Manager : UnityEngine.MonoBehaviour
         }
         else
         {
-            RecordFlurry.RecordQuitRound(((System.Int32) GlobalManager.difficultyLevel), ((System.Int32) partsCollected), ((System.Int32) defenseItems), ((System.Single) Timer.timeTillDetonate), ((System.Single) Timer.time));
+            RecordFlurry.RecordQuitRound(GlobalManager.difficultyLevel, partsCollected, defenseItems, Timer.timeTillDetonate, Timer.time);
         }
         // Time scale and the audio pause are reset before loading because both are global. They
         // would otherwise carry over into the title screen, since Quit can be reached from the
         // paused state.
-        UnityEngine.Time.timeScale = ((float) 1);
+        UnityEngine.Time.timeScale = 1;
         UnityEngine.AudioListener.pause = false;
         UnityEngine.Application.LoadLevel("TitleScreen");
     }
@@ -642,9 +634,9 @@ public class Manager : UnityEngine.MonoBehaviour
     }
     public virtual void  ReportEndRoundAchievements()
     {
-        if ((UnityEngine.Object) AchievementManager.instance != (UnityEngine.Object) null)
+        if (AchievementManager.instance != null)
         {
-            AchievementManager.instance.CheckEndRoundAchievements(!Timer.exploded, ((System.Single) Timer.time), ((System.Single) Timer.timeTillDetonate), ((System.Single) Timer.guaranteedTime), ((System.Int32) searchablesSearched), ((System.Int32) searchablesAvailable), ((System.Int32) defenseItemsUsed), ((System.Int32) HazardSpawner.hazardsToSpawn));
+            AchievementManager.instance.CheckEndRoundAchievements(!Timer.exploded, Timer.time, Timer.timeTillDetonate, Timer.guaranteedTime, searchablesSearched, searchablesAvailable, defenseItemsUsed, HazardSpawner.hazardsToSpawn);
         }
         else
         {

@@ -71,7 +71,7 @@ public class MiniMap : MonoBehaviour {
 
 		BuildGrid(vertices);
 
-		if((bool)GlobalManager.globalManager){
+		if(GlobalManager.globalManager){
 
 			GlobalManager gMScript = GlobalManager.globalManager.GetComponent<GlobalManager>();
 

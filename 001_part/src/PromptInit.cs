@@ -33,8 +33,7 @@ public class PromptInit : MonoBehaviour {
 			itemPromptRef = itemPromptMobile;
 			
 			for(int i=0; i<desktopPrompts.Count; i++){
-				GameObject o = desktopPrompts[i];
-				Destroy(o);
+				Destroy(desktopPrompts[i]);
 			}
 		}
 		else{
@@ -42,8 +41,7 @@ public class PromptInit : MonoBehaviour {
 			itemPromptRef = itemPrompt;
 
 			for(int i=0; i<mobilePrompts.Count; i++){
-				GameObject o = mobilePrompts[i];
-				Destroy(o);
+				Destroy(mobilePrompts[i]);
 			}
 		}
 	}

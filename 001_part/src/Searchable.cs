@@ -200,8 +200,7 @@ public class Searchable : MonoBehaviour
         }
 
         // Fraction for the search bar, e.g. 0.9 of 1.8 s gives 0.5.
-        var f = this.searchedAmount / this.searchTotal;
-        PlayerController.instance.UpdateSearchBar(f);
+        PlayerController.instance.UpdateSearchBar(this.searchedAmount / this.searchTotal);
         if (this.searchedAmount >= this.searchTotal)
         {
             PlayerController.instance.ResetSearchBar();

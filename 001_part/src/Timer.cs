@@ -108,7 +108,7 @@ public class Timer : MonoBehaviour
 
         // Without a GlobalManager, the equipped count stays 0 and the timer shows only what the
         // scene enables.
-        if ((bool)GlobalManager.globalManager)
+        if (GlobalManager.globalManager)
         {
             globalManager = GlobalManager.globalManager.GetComponent(typeof(GlobalManager)) as GlobalManager;
             equippedCount = 0;
@@ -122,19 +122,17 @@ public class Timer : MonoBehaviour
                 equippedCount += 1;
             }
         }
-        int endValue = equippedCount;
-
         // 0 items leaves the renderers as they are. 1 shows the timer counting to the base time.
         // 2, or endless mode, shows the real time to detonation.
-        if (endValue == 0)
+        if (equippedCount == 0)
         {
         }
-        else if (endValue == 1)
+        else if (equippedCount == 1)
         {
             renderer.enabled = true;
             transform.parent.gameObject.renderer.enabled = true;
         }
-        else if (endValue == 2)
+        else if (equippedCount == 2)
         {
             showFullTime = true;
             transform.parent.gameObject.renderer.enabled = true;
@@ -154,7 +152,6 @@ public class Timer : MonoBehaviour
         // Uses the same formula as SetCoreSpeed so the slowdown starts from the current spin. For
         // example, 120 of 240 seconds gives 16.
         float startSpeed = time / timeTillDetonate * coreSpinMaxRate;
-        GameObject target = gameObject;
         Hashtable tweenArgs = new Hash();
         tweenArgs.Add("name", "slowdownTween");
         tweenArgs.Add("from", startSpeed);
@@ -165,7 +162,7 @@ public class Timer : MonoBehaviour
         tweenArgs.Add("onupdate", "SlowCore");
         tweenArgs.Add("oncompletetarget", gameObject);
         tweenArgs.Add("oncomplete", "StopCoreSound");
-        iTween.ValueTo(target, tweenArgs);
+        iTween.ValueTo(gameObject, tweenArgs);
     }
 
     public virtual void SlowCore(float setSpeed)

@@ -19,7 +19,7 @@ public class ToxicCounter : MonoBehaviour
 	public ToxicCounter()
 	{
 		// The counter is shown for 3 seconds after the most recent DisplayToxicCounter call.
-		displayLength = (float)3;
+		displayLength = 3;
 	}
 	public virtual void Start()
 	{
@@ -55,14 +55,13 @@ public class ToxicCounter : MonoBehaviour
 		iTween.Stop(toxicCounterRef);
 		toxicCounterRef.SetActive(true);
 		// Starts at 90 degrees so it turns into view toward 0.
-		transform.eulerAngles = new Vector3((float)90, transform.eulerAngles.y, transform.eulerAngles.z);
-		GameObject gameObject3 = toxicCounterRef;
-		Hashtable hashtable2 = new Hashtable();
-		hashtable2.Add("name", "prompt");
-		hashtable2.Add("rotation", new Vector3((float)0, transform.eulerAngles.y, transform.eulerAngles.z));
-		hashtable2.Add("time", 0.35f);
-		hashtable2.Add("easetype", "easeOutCubic");
-		iTween.RotateTo(gameObject3, hashtable2);
+		transform.eulerAngles = new Vector3(90, transform.eulerAngles.y, transform.eulerAngles.z);
+		Hashtable rotateArgs = new Hashtable();
+		rotateArgs.Add("name", "prompt");
+		rotateArgs.Add("rotation", new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z));
+		rotateArgs.Add("time", 0.35f);
+		rotateArgs.Add("easetype", "easeOutCubic");
+		iTween.RotateTo(toxicCounterRef, rotateArgs);
 	}
 	public virtual void DisplayToxicCounterEnding()
 	{
@@ -88,15 +87,14 @@ public class ToxicCounter : MonoBehaviour
 		hideActive = true;
 		// Stops any show tween so the hide tween is not overridden.
 		iTween.Stop(toxicCounterRef);
-		GameObject gameObject3 = toxicCounterRef;
-		Hashtable hashtable3 = new Hashtable();
-		hashtable3.Add("name", "prompt");
-		hashtable3.Add("rotation", new Vector3((float)-90, transform.eulerAngles.y, transform.eulerAngles.z));
-		hashtable3.Add("time", 0.25f);
-		hashtable3.Add("easetype", "easeOutCubic");
-		hashtable3.Add("oncompletetarget", gameObject);
-		hashtable3.Add("oncomplete", "HideEndTween");
-		iTween.RotateTo(gameObject3, hashtable3);
+		Hashtable rotateArgs = new Hashtable();
+		rotateArgs.Add("name", "prompt");
+		rotateArgs.Add("rotation", new Vector3(-90, transform.eulerAngles.y, transform.eulerAngles.z));
+		rotateArgs.Add("time", 0.25f);
+		rotateArgs.Add("easetype", "easeOutCubic");
+		rotateArgs.Add("oncompletetarget", gameObject);
+		rotateArgs.Add("oncomplete", "HideEndTween");
+		iTween.RotateTo(toxicCounterRef, rotateArgs);
 	}
 	public virtual void HideEndTween()
 	{
