@@ -9,15 +9,14 @@ public class ClickSocialButton : MonoBehaviour
     public virtual void OnClick()
     {
         // Each button logs its own Flurry event. Other socialType values record nothing.
-        socialType endValue = socialButton;
-        if (endValue == socialType.facebook) RecordFlurry.RecordFacebookClick();
+        if (socialButton == socialType.facebook) RecordFlurry.RecordFacebookClick();
         else
         {
-            if (endValue == socialType.twitter)
+            if (socialButton == socialType.twitter)
             {
                 RecordFlurry.RecordTwitterClick();
             }
-            else if (endValue == socialType.gamecenter)
+            else if (socialButton == socialType.gamecenter)
             {
                 RecordFlurry.RecordGameCenterClick();
             }

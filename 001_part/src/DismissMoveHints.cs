@@ -22,30 +22,28 @@ public class DismissMoveHints : MonoBehaviour
 			return;
 		}
 		activated = true;
-		float f2 = 0.1f;
-		float f3 = 0.25f;
+		float tweenDelay = 0.1f;
+		float tweenTime = 0.25f;
 		if (moveLeftRef == null || moveRightRef == null)
 		{
 			return;
 		}
-		GameObject gameObject4 = moveLeftRef;
-		Hashtable hashtable5 = new Hashtable();
-		hashtable5.Add("rotation", new Vector3(-90, moveLeftRef.transform.eulerAngles.y, moveLeftRef.transform.eulerAngles.z));
-		hashtable5.Add("delay", f2);
-		hashtable5.Add("time", f3);
-		hashtable5.Add("easetype", "easeOutCubic");
-		hashtable5.Add("oncompletetarget", gameObject);
-		hashtable5.Add("oncomplete", "HideEndTween");
-		iTween.RotateTo(gameObject4, hashtable5);
-		GameObject gameObject5 = moveRightRef;
-		Hashtable hashtable11 = new Hashtable();
-		hashtable11.Add("rotation", new Vector3(-90, moveRightRef.transform.eulerAngles.y, moveRightRef.transform.eulerAngles.z));
-		hashtable11.Add("delay", f2);
-		hashtable11.Add("time", f3);
-		hashtable11.Add("easetype", "easeOutCubic");
-		hashtable11.Add("oncompletetarget", gameObject);
-		hashtable11.Add("oncomplete", "HideEndTween");
-		iTween.RotateTo(gameObject5, hashtable11);
+		Hashtable leftTweenArgs = new Hashtable();
+		leftTweenArgs.Add("rotation", new Vector3(-90, moveLeftRef.transform.eulerAngles.y, moveLeftRef.transform.eulerAngles.z));
+		leftTweenArgs.Add("delay", tweenDelay);
+		leftTweenArgs.Add("time", tweenTime);
+		leftTweenArgs.Add("easetype", "easeOutCubic");
+		leftTweenArgs.Add("oncompletetarget", gameObject);
+		leftTweenArgs.Add("oncomplete", "HideEndTween");
+		iTween.RotateTo(moveLeftRef, leftTweenArgs);
+		Hashtable rightTweenArgs = new Hashtable();
+		rightTweenArgs.Add("rotation", new Vector3(-90, moveRightRef.transform.eulerAngles.y, moveRightRef.transform.eulerAngles.z));
+		rightTweenArgs.Add("delay", tweenDelay);
+		rightTweenArgs.Add("time", tweenTime);
+		rightTweenArgs.Add("easetype", "easeOutCubic");
+		rightTweenArgs.Add("oncompletetarget", gameObject);
+		rightTweenArgs.Add("oncomplete", "HideEndTween");
+		iTween.RotateTo(moveRightRef, rightTweenArgs);
 	}
 	public virtual void HideEndTween()
 	{

@@ -27,8 +27,7 @@ public class FXAutoDisable : MonoBehaviour
                 {
                     // The integer Range excludes the upper bound, so playback starts at a sample
                     // from 0 to samples - 1.
-                    var rand = UnityEngine.Random.Range(0, audioObj.clip.samples);
-                    audioObj.timeSamples = rand;
+                    audioObj.timeSamples = UnityEngine.Random.Range(0, audioObj.clip.samples);
                 }               
             }
             audioObj.enabled = val;

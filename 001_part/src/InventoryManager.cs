@@ -113,7 +113,7 @@ public class InventoryManager : MonoBehaviour
 			// Limit loop to never extend past last item available
 			if (itemIndex <= itemObjects.Length-1 && itemNames[itemIndex] != "Empty" ) {
 
-				Slot slotScript1 = displaySlots[j].GetComponent<Slot>(); // temp var mostly for readability, for some reason dont use itemObjects[itemIndex] for item property
+				Slot slotScript = displaySlots[j].GetComponent<Slot>(); // temp var mostly for readability, for some reason dont use itemObjects[itemIndex] for item property
 
 				// does pull item of display if selected
 				if (!itemSelected[itemIndex]) {
@@ -125,9 +125,9 @@ public class InventoryManager : MonoBehaviour
 						itemObjects[itemIndex].transform.localScale =displaySlots[j].transform.localScale;
 						displaySlots[j].renderer.enabled = false; // turn off so item does not double up
 						// Set item reference
-						slotScript1.item = (itemEnum)itemIndex; // Refers to enum: itemEnum = list/array index
+						slotScript.item = (itemEnum)itemIndex; // Refers to enum: itemEnum = list/array index
 						// sets first item of slot as being the first thing in list
-						slotScript1.itemObjRef = itemObjects[itemIndex]; // store reference to script that lives on unity's object
+						slotScript.itemObjRef = itemObjects[itemIndex]; // store reference to script that lives on unity's object
 
 					}else{
 						displaySlots[j].renderer.enabled = true;
@@ -139,10 +139,10 @@ public class InventoryManager : MonoBehaviour
 			} else {
 				print ("//change to be blank eventually instead of quesiton mark");
 				// Case: Item index is pointing to an empty slot
-				Slot slotScript2 = displaySlots[j].GetComponent<Slot>(); // temp var mostly for readability, for some reason dont use itemObjects[itemIndex] for item property
+				Slot slotScript = displaySlots[j].GetComponent<Slot>(); // temp var mostly for readability, for some reason dont use itemObjects[itemIndex] for item property
 				displaySlots[j].renderer.enabled = false;
-				slotScript2.item = itemEnum.Empty; // Refers to enum: itemEnum = list/array index 0
-				slotScript2.itemObjRef = null; // since theres no item in list dont make a reference it to script
+				slotScript.item = itemEnum.Empty; // Refers to enum: itemEnum = list/array index 0
+				slotScript.itemObjRef = null; // since theres no item in list dont make a reference it to script
 
 			} // End else
 
@@ -378,9 +378,8 @@ public class InventoryManager : MonoBehaviour
 		//start alpha wtih 1 and go to zero
 
 		curtainRef.renderer.enabled = true;
-		GameObject curtainRef2 = curtainRef;
 		// Really need this slight pause to make it nice and smooth otherwise there is stuttering and the popping on the bottom
-		iTween.FadeTo(curtainRef2, iTween.Hash("delay",.5f,"alpha",0, "time",2,"easetype","easeOutCubic"));
+		iTween.FadeTo(curtainRef, iTween.Hash("delay",.5f,"alpha",0, "time",2,"easetype","easeOutCubic"));
 
 	}
 	public void FadeOut(){

@@ -21,24 +21,22 @@ public class OptionsScreenFade : MonoBehaviour
     public virtual void OptionsFadeIn()
     {
         optionsGroup.animation.Play("OptionsIntro");
-        GameObject target = uiCameraRef;
         Hashtable tweenArgs = new Hash();
         tweenArgs.Add("name", "prompt");
         tweenArgs.Add("rotation", new Vector3(90f, 0f, 0f));
         tweenArgs.Add("time", 0.5f);
         tweenArgs.Add("easetype", "easeOutCubic");
-        iTween.RotateTo(target, tweenArgs);
+        iTween.RotateTo(uiCameraRef, tweenArgs);
     }
 
     public virtual void OptionsFadeOut()
     {
         optionsGroup.animation.Play("OptionsOutro");
-        GameObject target = uiCameraRef;
         Hashtable tweenArgs = new Hash();
         tweenArgs.Add("name", "prompt");
         tweenArgs.Add("rotation", new Vector3(0f, 0f, 0f));
         tweenArgs.Add("time", 1);
         tweenArgs.Add("easetype", "easeOutCubic");
-        iTween.RotateTo(target, tweenArgs);
+        iTween.RotateTo(uiCameraRef, tweenArgs);
     }
 }

@@ -33,9 +33,8 @@ public class PressStartBlinker : MonoBehaviour
         {
             transform.position = originalPos;
             yield return new WaitForSeconds(waitTime);
-            int hiddenY = 40;
             Vector3 hiddenPosition = transform.position;
-            hiddenPosition.y = hiddenY;
+            hiddenPosition.y = 40;
             transform.position = hiddenPosition;
             yield return new WaitForSeconds(waitTime);
         }

@@ -14,18 +14,18 @@ public class QualityToggle : MonoBehaviour
     public virtual void UpdateText()
     {
         string newText = null;
-        qualityLevels endValue = GlobalManager.qualityLevel;
-        if (endValue == qualityLevels.low)
+        qualityLevels currentLevel = GlobalManager.qualityLevel;
+        if (currentLevel == qualityLevels.low)
             newText = "LOW";
         else
         {
-            if (endValue == qualityLevels.middle)
+            if (currentLevel == qualityLevels.middle)
             {
                 newText = "MIDDLE";
             }
             else
             {
-                if (endValue == qualityLevels.high)
+                if (currentLevel == qualityLevels.high)
                 {
                     newText = "HIGH";
                 }

@@ -16,15 +16,14 @@ public class RandomTip : MonoBehaviour {
 	/// </summary>
 	public virtual System.Collections.IEnumerator Start ()
 	{
-	    if (((System.Array) tipIDs).Length == 0) {
+	    if (tipIDs.Length == 0) {
 	        Debug.LogError("Length ==0");
 	        yield break;
 	    }
 	    // Waits one frame before reading TextManager.
-	    yield return (GameObject)null;
-	    var textID = tipIDs[UnityEngine.Random.Range(0, ((System.Array) tipIDs).Length)];
-	    var textToSet = TextManager.GetText(textID);
-	    textRef.text = textToSet;
+	    yield return null;
+	    var textID = tipIDs[UnityEngine.Random.Range(0, tipIDs.Length)];
+	    textRef.text = TextManager.GetText(textID);
 	}
 
 	public virtual void Main ()

@@ -40,7 +40,7 @@ public class ResultsManager : MonoBehaviour
 	public virtual void  Awake ()
 	{
 		ResultsManager.resultsManager = gameObject;
-		curtainRef.color = new Color((float)0, (float)0, (float)0, (float)1);
+		curtainRef.color = new Color(0, 0, 0, 1);
 	}
 	
 	public virtual IEnumerator  Start ()
@@ -72,7 +72,7 @@ public class ResultsManager : MonoBehaviour
 			prologueTextObj.text = string.Empty;
 			// The text is fetched and split after one short wait. Each "@" in the text marks a new
 			// prologue screen.
-			yield return new WaitForSeconds((float)0.01f);
+			yield return new WaitForSeconds(0.01f);
 			prologueText = TextManager.GetText("PRELUDETEXT_END");
 			textSplit = prologueText.Split(new string[]{"@"}, System.StringSplitOptions.None);
 			// showingScreen is still 0 here, so the first screen is typed. The save below runs
@@ -104,9 +104,9 @@ public class ResultsManager : MonoBehaviour
 		if (displayingPrologue) {
 			// Scrolls the prologue camera right at 10 units per second for as long as the prologue
 			// shows.
-			float a = prologueCamera.transform.position.x + Time.deltaTime * 10;
+			float scrolledX = prologueCamera.transform.position.x + Time.deltaTime * 10;
 			Vector3 cameraPosition = prologueCamera.transform.position;
-			cameraPosition.x = a;
+			cameraPosition.x = scrolledX;
 			prologueCamera.transform.position = cameraPosition;
 		}
 		if (Input.GetButtonUp("Fire1")) {
@@ -145,22 +145,22 @@ public class ResultsManager : MonoBehaviour
 		itemFoundGroup.SetActive(true);
 		tipGroup.SetActive(false);
 		collectableWon = GlobalManager.collectableToWin;
-		GameObject newObj = GameObject.Find(collectableWon.ToString());
-		newObj.transform.position = itemSlot.transform.position;
-		newObj.transform.localScale = itemSlot.transform.localScale;
+		GameObject collectableObject = GameObject.Find(collectableWon.ToString());
+		collectableObject.transform.position = itemSlot.transform.position;
+		collectableObject.transform.localScale = itemSlot.transform.localScale;
 		string itemNameText = TextManager.GetText(collectableWon.ToString() + "_NAME");
 		string itemDescText = TextManager.GetText(collectableWon.ToString() + "_DESC");
 		itemNameLabel.text = string.Empty;
 		itemDescLabel.text = string.Empty;
-		yield return new WaitForSeconds((float)2);
+		yield return new WaitForSeconds(2);
 		// A description longer than 50 characters gets one line break at the last space within the
 		// first 50. For example, a space at index 44 puts the break after it, at 45. With no space
 		// there, index runs down to 0 and the break goes at the very start.
 		int index = 50;
 		if (itemDescText.Length > index) {
 			while (index > 0) {
-				string charx = itemDescText.Substring(index - 1, 1);
-				if (charx == " ") {
+				string charBefore = itemDescText.Substring(index - 1, 1);
+				if (charBefore == " ") {
 					break;
 				}
 				index--;
@@ -174,7 +174,7 @@ public class ResultsManager : MonoBehaviour
 		}
 		for (int j = 0; j <= itemDescText.Length; j++) {
 			itemDescLabel.text = itemDescText.Substring(0, j);
-			yield return new WaitForSeconds((float)0.01f);
+			yield return new WaitForSeconds(0.01f);
 		}
 		GlobalManager.globalManager.SendMessage("SaveNewItem");
 	}
@@ -203,9 +203,8 @@ public class ResultsManager : MonoBehaviour
 		if (milisecondsText.Length < 2) {
 			milisecondsText = "00" + milisecondsText;
 		}
-		milisecondsText = milisecondsText.Substring(0, (int)2);
-		string r = minuteText + ":" + secondsText + ":" + milisecondsText;
-		return r;
+		milisecondsText = milisecondsText.Substring(0, 2);
+		return minuteText + ":" + secondsText + ":" + milisecondsText;
 	}
 	
 	public virtual void  FadeIn ()
@@ -335,7 +334,7 @@ public class ResultsManager : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator  EndFadeOut ()
 	{
-		yield return new WaitForSeconds((float)2);
+		yield return new WaitForSeconds(2);
 		if (GlobalManager.doingPreludePreview) {
 			Application.LoadLevel("PreludePreview");
 		}
@@ -401,7 +400,7 @@ public class ResultsManager : MonoBehaviour
 					if (i > 0 && prologueText.Substring(i - 1, 1) != " ") {
 						audio.PlayOneShot(typewriterNoise, 0.7f);
 					}
-					yield return new WaitForSeconds((float)0.02F);
+					yield return new WaitForSeconds(0.02F);
 				}
 			}
 		}
@@ -410,7 +409,7 @@ public class ResultsManager : MonoBehaviour
 		// does not advance twice.
 		buttonSkip = true;
 		int screenCheck = showingScreen;
-		yield return new WaitForSeconds((float)4);
+		yield return new WaitForSeconds(4);
 		if (buttonSkip) {
 			if (screenCheck == showingScreen) {
 				TapDetected();

@@ -34,9 +34,8 @@ public class ScrollingScreenTrigger : MonoBehaviour
         {
             newPos = bookEndR.renderer.bounds.max.x;
             newPos += lOffset;
-            float targetX = newPos;
             Vector3 twinPosition = twinBrother.transform.position;
-            twinPosition.x = targetX;
+            twinPosition.x = newPos;
             twinBrother.transform.position = twinPosition;
         }
     }

@@ -18,27 +18,26 @@ public class SearchingResults : MonoBehaviour
         this.textSpawn = (GameObject)Instantiate(this.searchResultText, this.spawnPosition.position,
             Quaternion.identity);
         this.textSpawnFont = (UILabel)this.textSpawn.GetComponentInChildren(typeof(UILabel));
-        string a = state;
-        if (a == "Item")
+        if (state == "Item")
         {
             this.textSpawnFont.text = TextManager.GetText("FOUNDREPAIR");
             this.textSpawnFont.color = this.Item;
             this.DoFinishAnim();
         }
-        else if (a == "Part")
+        else if (state == "Part")
         {
             // The only label not looked up through TextManager.
             this.textSpawnFont.text = "FOUND PART";
             this.textSpawnFont.color = this.Part;
             this.DoFinishAnim();
         }
-        else if (a == "Nothing")
+        else if (state == "Nothing")
         {
             this.textSpawnFont.text = TextManager.GetText("FOUND NOTHING");
             this.textSpawnFont.color = this.Nothing;
             this.DoFinishAnim();
         }
-        else if (a == "Collectable")
+        else if (state == "Collectable")
         {
             this.textSpawnFont.text = TextManager.GetText("FOUNDCOLLECTABLE");
             this.textSpawnFont.color = this.Item;
@@ -51,12 +50,12 @@ public class SearchingResults : MonoBehaviour
     /// </summary>
     public virtual void DoFinishAnim()
     {
-        Vector3 a = this.spawnPosition.position;
-        a.y += 0.5f;
+        Vector3 targetPosition = this.spawnPosition.position;
+        targetPosition.y += 0.5f;
         iTween.MoveTo(this.textSpawn, new Boo.Lang.Hash
         {
             {
-                "position", a
+                "position", targetPosition
             },
 
             {

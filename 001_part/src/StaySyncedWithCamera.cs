@@ -10,10 +10,10 @@ public class StaySyncedWithCamera : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        float a = this.cameraRef.transform.position.x;
-        UnityEngine.Vector3 v = this.transform.position;
-        v.x = a;
-        this.transform.position = v;
+        float cameraX = this.cameraRef.transform.position.x;
+        UnityEngine.Vector3 position = this.transform.position;
+        position.x = cameraX;
+        this.transform.position = position;
     }
 
     public UnityEngine.GameObject cameraRef;

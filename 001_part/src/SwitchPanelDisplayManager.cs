@@ -10,8 +10,7 @@ public class SwitchPanelDisplayManager : UnityEngine.MonoBehaviour
         {
             if (this.displays[i])
             {
-                global::exSprite a = this.displays[i].GetComponent<exSprite>();
-                a.color = this.dangerColor;
+                this.displays[i].GetComponent<exSprite>().color = this.dangerColor;
             }
         }
     }
@@ -27,14 +26,13 @@ public class SwitchPanelDisplayManager : UnityEngine.MonoBehaviour
         {
             if (this.displays[i])
             {
-                var a = this.displays[i].GetComponent<exSprite>();
-                a.color = this.safeColor;
-                var b = this.displays[i].GetComponent<exSpriteAnimation>();
-                if (b)
+                this.displays[i].GetComponent<exSprite>().color = this.safeColor;
+                var spriteAnimation = this.displays[i].GetComponent<exSpriteAnimation>();
+                if (spriteAnimation)
                 {
-                    var f = b.GetCurrentAnimation().name;
-                    b.Pause();
-                    b.SetFrame(f, 0);
+                    var clipName = spriteAnimation.GetCurrentAnimation().name;
+                    spriteAnimation.Pause();
+                    spriteAnimation.SetFrame(clipName, 0);
                 }
             }
 
@@ -42,8 +40,7 @@ public class SwitchPanelDisplayManager : UnityEngine.MonoBehaviour
         }
 
         // primaryDisplay must have an exSpriteAnimation, unlike the entries checked above.
-        var d = this.primaryDisplay.GetComponent<exSpriteAnimation>();
-        d.Play("SwitchPanelDisplayOK");
+        this.primaryDisplay.GetComponent<exSpriteAnimation>().Play("SwitchPanelDisplayOK");
     }
 
     public virtual void Update()

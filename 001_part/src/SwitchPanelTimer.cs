@@ -23,7 +23,7 @@ public class SwitchPanelTimer : MonoBehaviour
     public virtual void OnBecameVisible()
     {
         this.doUpdate = true;
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) this.switchPanels); i++)
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(this.switchPanels); i++)
         {
             this.switchPanels[i].SetActive(true);
         }
@@ -32,7 +32,7 @@ public class SwitchPanelTimer : MonoBehaviour
     public virtual void OnBecameInvisible()
     {
         this.doUpdate = false;
-        for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array) this.switchPanels); i++)
+        for (int i = 0; i < UnityScript.Lang.Extensions.get_length(this.switchPanels); i++)
         {
             this.switchPanels[i].SetActive(false);
         }

@@ -159,18 +159,16 @@ public class TitleScreenFade : MonoBehaviour
 		allowMenuButton = true;
 		startTapRef.SetActive(false);
 		startTappedPanel.SetActive(true);
-		GameObject gameObject3 = techStripeA;
-		Hashtable hashtable2 = new Hashtable();
-		hashtable2.Add("y", techStripeTweenToA.transform.position.y);
-		hashtable2.Add("time", 0.25f);
-		hashtable2.Add("easetype", "easeOutCubic");
-		iTween.MoveTo(gameObject3, hashtable2);
-		GameObject gameObject4 = techStripeB;
-		Hashtable hashtable4 = new Hashtable();
-		hashtable4.Add("y", techStripeTweenToB.transform.position.y);
-		hashtable4.Add("time", 0.25f);
-		hashtable4.Add("easetype", "easeOutCubic");
-		iTween.MoveTo(gameObject4, hashtable4);
+		Hashtable stripeAMove = new Hashtable();
+		stripeAMove.Add("y", techStripeTweenToA.transform.position.y);
+		stripeAMove.Add("time", 0.25f);
+		stripeAMove.Add("easetype", "easeOutCubic");
+		iTween.MoveTo(techStripeA, stripeAMove);
+		Hashtable stripeBMove = new Hashtable();
+		stripeBMove.Add("y", techStripeTweenToB.transform.position.y);
+		stripeBMove.Add("time", 0.25f);
+		stripeBMove.Add("easetype", "easeOutCubic");
+		iTween.MoveTo(techStripeB, stripeBMove);
 		socialIconsNoGC.SetActive(false);
 		socialIconsGC.SetActive(false);
 		pressStartPrompt.SetActive(false);
@@ -215,37 +213,34 @@ public class TitleScreenFade : MonoBehaviour
 	public virtual IEnumerator FadeIn()
 	{
 		yield return new WaitForSeconds(1);
-		GameObject gameObject3 = titleScreenRef;
-		Hashtable hashtable5 = new Hashtable();
-		hashtable5.Add("alpha", 1);
-		hashtable5.Add("color", origColor);
-		hashtable5.Add("time", 3);
-		hashtable5.Add("easetype", "easeOutCubic");
-		hashtable5.Add("oncompletetarget", gameObject);
-		hashtable5.Add("oncomplete", "EndFadeIn");
-		iTween.FadeTo(gameObject3, hashtable5);
+		Hashtable artFade = new Hashtable();
+		artFade.Add("alpha", 1);
+		artFade.Add("color", origColor);
+		artFade.Add("time", 3);
+		artFade.Add("easetype", "easeOutCubic");
+		artFade.Add("oncompletetarget", gameObject);
+		artFade.Add("oncomplete", "EndFadeIn");
+		iTween.FadeTo(titleScreenRef, artFade);
 		if (GlobalManager.musicEnabled)
 		{
 			audioRef.Play();
 		}
-		GameObject gameObject4 = gameObject;
-		Hashtable hashtable12 = new Hashtable();
-		hashtable12.Add("from", 0);
-		hashtable12.Add("to", musicVol);
-		hashtable12.Add("time", 8);
-		hashtable12.Add("onupdatetarget", gameObject);
-		hashtable12.Add("onupdate", "setVolume");
-		iTween.ValueTo(gameObject4, hashtable12);
+		Hashtable musicFade = new Hashtable();
+		musicFade.Add("from", 0);
+		musicFade.Add("to", musicVol);
+		musicFade.Add("time", 8);
+		musicFade.Add("onupdatetarget", gameObject);
+		musicFade.Add("onupdate", "setVolume");
+		iTween.ValueTo(gameObject, musicFade);
 		yield return new WaitForSeconds(3);
 		// Skipped once start is pressed, so this fade does not fight FadeOut for the curtain.
 		if (!(pressedStart))
 		{
-			GameObject gameObject19 = curtainRef;
-			Hashtable hashtable26 = new Hashtable();
-			hashtable26.Add("alpha", 0);
-			hashtable26.Add("time", 6);
-			hashtable26.Add("easetype", "easeOutCubic");
-			iTween.FadeTo(gameObject19, hashtable26);
+			Hashtable curtainFade = new Hashtable();
+			curtainFade.Add("alpha", 0);
+			curtainFade.Add("time", 6);
+			curtainFade.Add("easetype", "easeOutCubic");
+			iTween.FadeTo(curtainRef, curtainFade);
 		}
 	}
 	/// <summary>
@@ -271,12 +266,11 @@ public class TitleScreenFade : MonoBehaviour
 	{
 		pressStartPrompt.SetActive(false);
 		yield return new WaitForSeconds(1);
-		GameObject gameObject3 = titleScreenRef;
-		Hashtable hashtable3 = new Hashtable();
-		hashtable3.Add("alpha", 0);
-		hashtable3.Add("time", 6);
-		hashtable3.Add("easetype", "easeOutCubic");
-		iTween.FadeTo(gameObject3, hashtable3);
+		Hashtable artFade = new Hashtable();
+		artFade.Add("alpha", 0);
+		artFade.Add("time", 6);
+		artFade.Add("easetype", "easeOutCubic");
+		iTween.FadeTo(titleScreenRef, artFade);
 		if (GlobalManager.globalManager != null)
 		{
 			GlobalManager.globalManager.SendMessage("checkInventoryDisplay");
@@ -285,23 +279,21 @@ public class TitleScreenFade : MonoBehaviour
 		iTween.Stop(gameObject);
 		curtainRef.renderer.material.SetColor("_Color", new Color(0,0,0,0));
 		yield return new WaitForSeconds(1);
-		GameObject gameObject4 = curtainRef;
-		Hashtable hashtable11 = new Hashtable();
-		hashtable11.Add("alpha", 1);
-		hashtable11.Add("time", 3);
-		hashtable11.Add("easetype", "easeOutCubic");
-		hashtable11.Add("oncompletetarget", gameObject);
-		hashtable11.Add("oncomplete", "EndFadeOut");
-		iTween.FadeTo(gameObject4, hashtable11);
-		GameObject gameObject5 = gameObject;
-		Hashtable hashtable17 = new Hashtable();
+		Hashtable curtainFade = new Hashtable();
+		curtainFade.Add("alpha", 1);
+		curtainFade.Add("time", 3);
+		curtainFade.Add("easetype", "easeOutCubic");
+		curtainFade.Add("oncompletetarget", gameObject);
+		curtainFade.Add("oncomplete", "EndFadeOut");
+		iTween.FadeTo(curtainRef, curtainFade);
+		Hashtable musicFade = new Hashtable();
 		// Starts from the current volume so a fade-in still running fades out without a jump.
-		hashtable17.Add("from", audioRef.audio.volume);
-		hashtable17.Add("to", 0);
-		hashtable17.Add("time", 3);
-		hashtable17.Add("onupdatetarget", gameObject);
-		hashtable17.Add("onupdate", "setVolume");
-		iTween.ValueTo(gameObject5, hashtable17);
+		musicFade.Add("from", audioRef.audio.volume);
+		musicFade.Add("to", 0);
+		musicFade.Add("time", 3);
+		musicFade.Add("onupdatetarget", gameObject);
+		musicFade.Add("onupdate", "setVolume");
+		iTween.ValueTo(gameObject, musicFade);
 	}
 	/// <summary>
 	/// Called by iTween when the curtain is black. Difficulty 0 and demo mode go to the tutorial;

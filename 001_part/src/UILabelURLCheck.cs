@@ -5,11 +5,11 @@ using Object=UnityEngine.Object;
 [System.Serializable]
 public class UILabelURLCheck : MonoBehaviour {
 
-	private UILabel UILabel;
+	private UILabel labelRef;
 	
 	public virtual void Start () {
 
-		UILabel = gameObject.GetComponent<UILabel>();
+		labelRef = gameObject.GetComponent<UILabel>();
 		
 	}
 	
@@ -17,7 +17,7 @@ public class UILabelURLCheck : MonoBehaviour {
 	public virtual void OnClick() {
 		
 		// Uses the last NGUI raycast hit as the click point; no link means nothing opens.
-		if(UILabel.GetUrlAtPosition(UICamera.lastHit.point) != null) Application.OpenURL(UILabel.GetUrlAtPosition(UICamera.lastHit.point));
+		if(labelRef.GetUrlAtPosition(UICamera.lastHit.point) != null) Application.OpenURL(labelRef.GetUrlAtPosition(UICamera.lastHit.point));
 		
 	}
 }
