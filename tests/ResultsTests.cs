@@ -211,7 +211,7 @@ public class ResultsTests : GameTest
 			SearchingResults sr = new GameObject("SearchingResults").AddComponent<SearchingResults>();
 			sr.spawnPosition = sr.transform;
 			sr.searchResultText = Host.MakePrefab("ResultText", p => Child("Label", p).AddComponent<UILabel>());
-			// The level's Manager; its own start (the level set-up, job 18) is not run here.
+			// The level's Manager; its own start (the level set-up) is not run here.
 			Manager manager = new GameObject("Manager").AddComponent<Manager>();
 			manager.pickupCollectable = pickup;
 			manager.enabled = false;
