@@ -73,8 +73,6 @@ public class MiniMap : MonoBehaviour {
 
 		if(GlobalManager.globalManager){
 
-			GlobalManager gMScript = GlobalManager.globalManager.GetComponent<GlobalManager>();
-
 			if(GlobalManager.itemIsEquipped[8]) miniMapCamera.camera.enabled = false;
 
 		}

@@ -21,7 +21,6 @@ public class Searchable : MonoBehaviour
     {
         if (GlobalManager.globalManager != null)
         {
-            var globalManager = GlobalManager.globalManager.GetComponent<GlobalManager>();
             if (GlobalManager.itemIsEquipped[2])
             {
                 this.reduceSearchTime = true;

@@ -17,7 +17,6 @@ public class SwitchDetector : MonoBehaviour
 
         if (GlobalManager.globalManager)
         {
-            var globalManager = GlobalManager.globalManager.GetComponent<GlobalManager>();
             // The detector works only with item 4 equipped, and is off if there is no
             // GlobalManager.
             if (!GlobalManager.itemIsEquipped[4])
@@ -71,7 +70,6 @@ public class SwitchDetector : MonoBehaviour
             return;
         }
 
-        GameObject a = null;
         // Sentinel larger than any room distance.
         float nearestDistance = 100000f;
         for (int i = 0; i < this.switchDoors.length; i++)

@@ -102,7 +102,6 @@ public class Timer : MonoBehaviour
         InvokeRepeating("SetCoreSpeed", 0f, 3f);
         timerBG.SetActive(false);
         timerText.cachedGameObject.SetActive(false);
-        GlobalManager globalManager;
 
         int equippedCount = 0;
 
@@ -110,7 +109,6 @@ public class Timer : MonoBehaviour
         // scene enables.
         if (GlobalManager.globalManager)
         {
-            globalManager = GlobalManager.globalManager.GetComponent(typeof(GlobalManager)) as GlobalManager;
             equippedCount = 0;
 
             if (GlobalManager.itemIsEquipped[0])
