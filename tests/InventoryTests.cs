@@ -90,6 +90,14 @@ public class InventoryTests : GameTest
 		Assert.Equal("01 / 03", im.counterRefText.text);
 		Assert.Equal(display[1].transform.position, At("Watch"));
 
+		Host.Finger(display[0], "FingerBegin", display[0].transform.position);   // the blank shelf, by mistake
+		Host.Finger(display[0], "FingerEnd", display[0].transform.position);
+		Host.RunSeconds(1);
+		Assert.Equal("EMPTY", im.itemNameDisplay.text);
+		Assert.Equal("NOTHING ON THIS SHELF.", im.itemDescDisplay.text);
+		Assert.Equal("01 / 03", im.counterRefText.text);
+		Assert.DoesNotContain(true, im.itemSelected);
+
 		Drag(display[1], inventory[1].transform.position);
 		Assert.Equal(inventory[0].transform.position, At("Watch"));   // the first empty inventory slot
 		Host.RunSeconds(1);

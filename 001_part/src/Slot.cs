@@ -40,7 +40,7 @@ public class Slot : MonoBehaviour
 				itemObjRef.transform.position = transform.position;
 			}
 			} // End check if emoty
-		}else{
+		}else if(itemObjRef){ // a blank display slot has nothing to drop
 
 			// Dropping on an empty inventory slot asks the manager to add the item. Otherwise the
 			// object goes back to this slot.
